@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace LorriFen.MeldaTor
+{
+	public class EnemyLinealProjectileInfo : EnemyProjectileInfo
+	{
+		public Vector2 initialVelocity;
+
+		public EnemyLinealProjectileInfo( string enemyName, int atkIndex, Vector2 initVelocity, float projectileDamage, bool canCrossPlatforms, bool canCrossFloor, float lifetime )
+			: base( enemyName, atkIndex, projectileDamage, canCrossPlatforms, canCrossFloor, lifetime )
+		{
+			initialVelocity = initVelocity;
+		}
+	}
+}

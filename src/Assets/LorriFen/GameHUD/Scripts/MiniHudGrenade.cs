@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace LorriFen.MeldaTor {
+public class MiniHudGrenade : MiniHudWeapon {
+
+}
+}

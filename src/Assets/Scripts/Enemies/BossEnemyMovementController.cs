@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace LorriFen.MeldaTor
+{
+	public class BossEnemyMovementController : MonoBehaviour 
+	{
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class HiddenTutorial : MonoBehaviour {
+
+	// Use this for initialization
+	void Start ()
+    {
+	}
+	
+	// Update is called once per frame
+	void Update ()
+    {
+        if (Time.timeScale == 0)
+        {
+            this.gameObject.SetActive(false);
+        }
+        else 
+        {
+            this.gameObject.SetActive(true);
+        }
+	}
+}

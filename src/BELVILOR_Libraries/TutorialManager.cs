@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace LorriFen.MeldaTor
+{
+	/// <summary>
+	/// Tutorial manager.
+	/// </summary>
+	public class TutorialManager : MonoBehaviour {
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DisableOnAwake : MonoBehaviour
+{
+    void Awake()
+    {
+        gameObject.SetActive(false);
+    }
+}
