@@ -88,7 +88,7 @@ namespace LorriFen.MeldaTor
 
             var distance = Mathf.Abs(transform.localPosition.x - _startPosition.x);
 
-            if (distance < _range)
+            if (distance < GetComponent<Bullet>().range)
             {
                 Vector3 v = gameObject.transform.localPosition;
                 v.x = _centerX + Mathf.Sin(_angle) * _radioX + _speedX;

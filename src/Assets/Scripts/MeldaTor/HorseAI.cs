@@ -55,7 +55,7 @@ namespace LorriFen.MeldaTor {
 				return true;
 			}
 
-			if (distanceToRangeAttack() && isPlayerForward() && verticalDistanceToPlayerState() == VerticalDistanceToPlayerState.NONE && !_enemySensor.isPlayerCrouching()) {
+			if (distanceToRangeAttack() && isPlayerForward() && verticalDistanceToPlayerState() == VerticalDistanceToPlayerState.FORWARD && !_enemySensor.isPlayerCrouching()) {
 				proposeNewAggresiveState(EnemyAggresiveStates.ATTACK_1);
 				return true;
 			}

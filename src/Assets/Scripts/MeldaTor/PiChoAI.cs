@@ -59,7 +59,7 @@ namespace LorriFen.MeldaTor {
 			proposeNewAggresiveState(EnemyAggresiveStates.CHASE);
 		}
 		
-		protected virtual void chasing()
+		protected override void chasing()
 		{
 			// si llego la actualizacion a este punto es porque un estado anterior
 			// no se pudo ejecutar, por lo tanto, hay q revisar los estados siguientes posibles
@@ -95,7 +95,7 @@ namespace LorriFen.MeldaTor {
 				return true;
 			}
 
-			if (verticalDistanceToPlayerState() == VerticalDistanceToPlayerState.NONE) {
+			if (verticalDistanceToPlayerState() == VerticalDistanceToPlayerState.FORWARD) {
 				if (_enemyPerception.attack2Trigger && _enemySensor.isPlayerCrouching()) {
 					proposeNewAggresiveState(EnemyAggresiveStates.ATTACK_2);
 					return true;

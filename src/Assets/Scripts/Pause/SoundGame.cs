@@ -9,7 +9,7 @@ namespace LorriFen.MeldaTor
 		// Use this for initialization
 		void Start () 
 		{
-			_soundController = GameObject.Find("SoundController");
+			_soundController = GameObject.Find("SoundController(Clone)");
 			if (_soundController == null)
 			{
 				_soundController = Instantiate(_prefagSoundController) as GameObject;

@@ -18,7 +18,7 @@ namespace LorriFen.MeldaTor {
             _rigidBody2D.gravityScale = 0f;
         }
 
-        public void finalize()
+        public override void finalize()
         {   
             StopAllCoroutines();
             _rigidBody2D.gravityScale = _initialGravityScale;

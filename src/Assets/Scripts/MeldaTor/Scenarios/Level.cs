@@ -118,6 +118,8 @@ namespace LorriFen.MeldaTor
 
             _player.activeInput(false);
             _player.activeMovement(false);
+            GameController.instance.saveTime();
+            GameController.instance.saveGameCompleted();
 
             _cameraController.showFadeInFinalScreen(fadeEffectCompleted);
         }
@@ -228,6 +230,7 @@ namespace LorriFen.MeldaTor
 			if(hudController != null)
 			{
 				this.updateStreakController(hudController.enemyKillNumber);
+				GameController.instance.saveStreak(hudController.enemyKillNumber);
 			}
 			else
 			{
@@ -257,6 +260,7 @@ namespace LorriFen.MeldaTor
         public void gameOver()
         {
             _player.activeInput(false);
+            GameController.instance.saveTime();
 
 			_cameraController.showFadeInGameOver(loadLaunchScreen);
         }

@@ -56,7 +56,7 @@ namespace LorriFen.MeldaTor
             Func<bool> trigger = _enemySensor.isAttack1TriggerActive;
             float attackRange = 101f;
             float invincibleTime = 1f;
-            attacks[attackIndex] = new EnemyData.AttackInfo(attackIndex, attackType, attackPower, attackStartFrame, 0, trigger, attackRange, invincibleTime);
+            attacks[attackIndex] = new EnemyData.AttackInfo(attackIndex, attackType, attackPower, attackStartFrame, attackEndFrame, trigger, attackRange, invincibleTime);
            
             _enemyData = new NormalEnemyData(
                 -1,

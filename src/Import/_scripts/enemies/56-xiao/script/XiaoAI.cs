@@ -67,7 +67,7 @@ namespace LorriFen.MeldaTor
                 return true;
             }
             
-            if (distanceToRangeAttack() && isPlayerForward() && !_enemySensor.isTherePlatformBelow() && verticalDistanceToPlayerState() == VerticalDistanceToPlayerState.FLAT)
+            if (distanceToRangeAttack() && isPlayerForward() && !_enemySensor.isTherePlatformBelow() && verticalDistanceToPlayerState() == VerticalDistanceToPlayerState.FORWARD)
             {   
                 proposeNewAggresiveState(EnemyAggresiveStates.ATTACK_1);            
                 return true;

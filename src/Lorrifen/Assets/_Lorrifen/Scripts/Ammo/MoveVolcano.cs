@@ -51,7 +51,7 @@ namespace LorriFen.MeldaTor {
 				StartCoroutine (explode ());
 			}
 		}
-		void OnDesable(){
+		void OnDisable(){
 			_vulcanoAppear.GetComponent<GAF.Core.GAFMovieClip>().stop ();	
 		}
 

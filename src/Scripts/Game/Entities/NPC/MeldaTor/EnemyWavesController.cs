@@ -395,7 +395,7 @@ namespace LorriFen.MeldaTor
 
                 case PlaylistType.RANDOMIC:
                 case PlaylistType.RANDOMIC_ENDLESS:
-                    int randomIndex = _playlistRandomIndex[_playlistIndex];
+                    int randomIndex = _playlistRandomIndex[_playlistIndex++ % _playlistRandomIndex.Length];
                     enemiesInNextWave = enemyWaves[randomIndex];
                     break;
             }

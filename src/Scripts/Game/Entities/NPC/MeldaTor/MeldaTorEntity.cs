@@ -90,7 +90,7 @@ namespace LorriFen.MeldaTor
 				attacksInfo,
 				EnemyAttitude.AGGRESIVE, 
 				EnemyPassiveStates.NONE,
-				EnemyAggresiveStates.APPEAR
+				EnemyAggresiveStates.APPEAR, false
 			);
 
 		}

@@ -40,7 +40,7 @@ namespace LorriFen.MeldaTor
 
                 _enemyEntity.reduceLive(_enemyPerception.damageReceived);
 
-                if (damageType == EnemySensor.DamageType.LOCAL && _enemyEntity.isLive)
+                if (damageType == EnemySensor.DamageType.NORMAL && _enemyEntity.isLive)
                 {
                     proposeNewAggresiveState(EnemyAggresiveStates.DAMAGE);
                     return true;

@@ -1,0 +1,8 @@
+namespace LorriFen.MeldaTor
+{
+	public enum EnemyClass
+	{
+		NORMAL,
+		BOSS
+	}
+}
