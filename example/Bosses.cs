@@ -28,7 +28,7 @@ namespace MeldaTorHost
 			Host.prefab("Prefabs/Enemies/Enemy Projectile/Tengu_Projectile", () =>
 			{
 				var go = Make.obj("Tengu_Projectile");
-				Make.box(go, 1f, 22.22f, true).offset = new Vector2(0f, -11.11f);
+				Make.box(go, 2f, 22.22f, true).offset = new Vector2(0f, -11.11f);
 				go.AddComponent<AnimationManager>();
 				Make.sprite(Make.clip(go, "projectile_start:20").gameObject, "tengu_beam");
 				go.AddComponent<EnemyBeamProjectile>();

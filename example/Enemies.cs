@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using LorriFen.MeldaTor;
 using Trigger = LorriFen.MeldaTor.EnemyAttackTrigger.AttackTriggerPosition;
@@ -5,8 +6,9 @@ using Trigger = LorriFen.MeldaTor.EnemyAttackTrigger.AttackTriggerPosition;
 namespace MeldaTorHost
 {
 	// The prefabs of the 6 ground enemies, their death objects and projectiles, at the paths EnemiesPoolManager loads.
-	// An enemy faces left (scale x > 0), 4 high: body circle centred on it, feet at -2. Its triggers keep below its
-	// centre and its projectiles leave from above it, so that a projectile does not end on its own enemy's triggers.
+	// An enemy faces left (scale x > 0), 4 high: body circle centred on it, feet at -2. Its attack triggers keep below
+	// its centre and its projectiles leave from above it, so that a projectile does not end on its own enemy's triggers;
+	// the front-below trigger lies 0.3 to 0.5 under its feet, in the floor or platform it walks on.
 	public static class Enemies
 	{
 		public static void register()
@@ -22,7 +24,7 @@ namespace MeldaTorHost
 			ground("Xiao", EnemyType.XIAO, go => { go.AddComponent<GroundEnemyMovementController>(); go.AddComponent<GroundEnemyAnimationController>(); go.AddComponent<LinealRangeAttackController>(); go.AddComponent<XiaoAI>(); go.AddComponent<XiaoEntity>(); },
 				"attack_1:40", "attack_2:35", Trigger.ATTACK_1_FAR, Trigger.ATTACK_2);
 			ground("Terracota", EnemyType.TERRACOTA, go => { go.AddComponent<TerracotaMovementController>(); go.AddComponent<TerracotaAnimationController>(); go.AddComponent<TerracotaAI>(); go.AddComponent<TerracotaEntity>(); },
-				"attack_1:70", "attack_2:30", Trigger.ATTACK_1, Trigger.ATTACK_1_FAR);
+				"attack_1:70", null, Trigger.ATTACK_1, Trigger.ATTACK_1_FAR);
 			projectile<EnemyBallisticProjectile>("PiCho", 1f);
 			projectile<EnemyBallisticProjectile>("Horse", 1f);
 			projectile<EnemyLinealProjectile>("Xiao", 0f);
@@ -46,13 +48,13 @@ namespace MeldaTorHost
 				sounds.attackSounds = new[] { attack(code + "_attack1"), attack(code + "_attack2") };
 				var sensor = go.AddComponent<GroundEnemySensor>();
 				parts(go);
-				Make.anims(go, "AnimationManager", "appear:20", "idle~:24", "run~:16", "jump~:12", attack1, attack2);
-				sensor.defenseCollider = Make.obj("DefenseCollider", go);
+				Make.anims(go, "AnimationManager", new[] { "appear:20", "idle~:24", "run~:16", "jump~:12", attack1, attack2 }.Where(clip => clip != null).ToArray());
+				sensor.defenseCollider = Make.obj("DefenseCollider", go, 0f, 0f, "Enemy");
 				sensor.defenseCollider.AddComponent<EnemyDefenseCollider>();
 				Make.box(sensor.defenseCollider, 2.5f, 3.6f, true);
-				sensor.frontBelowPhysicTrigger = Make.obj("FrontBelowTrigger", go, -2.5f, -2.3f);
+				sensor.frontBelowPhysicTrigger = Make.obj("FrontBelowTrigger", go, -2.5f, -2.4f);
 				sensor.frontBelowPhysicTrigger.AddComponent<EnemyPhysicTrigger>().triggerPosition = EnemyPhysicTrigger.PhysicsTriggerPosition.FRONT_BELOW;
-				Make.box(sensor.frontBelowPhysicTrigger, 0.5f, 0.4f, true);
+				Make.box(sensor.frontBelowPhysicTrigger, 0.5f, 0.2f, true);
 				foreach (var position in triggers)
 				{
 					var trigger = attackTrigger(go, position);

@@ -45,7 +45,7 @@ namespace MeldaTorHost
 					continue;
 				var shows = "";
 				var renderer = go.GetComponent<SpriteRenderer>();
-				if (renderer != null && renderer.enabled && renderer.sprite != null)
+				if (renderer != null && renderer.enabled && renderer.sprite != null && renderer.color.a > 0f && renderer.material.color.a > 0f)
 					shows += " sprite=" + renderer.sprite.name;
 				var mesh = go.GetComponent<TextMesh>();
 				if (mesh != null)

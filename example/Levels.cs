@@ -6,7 +6,7 @@ namespace MeldaTorHost
 {
 	// The level scenes "Level_0", "Survival_test" and "BossBattle_test": game controller, level, cameras with their
 	// fade screens and HUD, parallax, floors, platforms, limits, death trigger and (Level_0) the safe house with its merchant.
-	// Floors' top is at y = -6; the main camera looks at y = 0 (orthographic size 10, so x +/- 17.8).
+	// Floors' top is at y = -6; the main camera looks at y = 0 (orthographic size 10, so x +/- 13.3).
 	public static class Levels
 	{
 		static Level _level;
@@ -26,7 +26,7 @@ namespace MeldaTorHost
 			platform(60f, -1f, 10f);
 			platform(200f, -1f, 10f);
 			platform(700f, -1f, 10f);
-			limits(-22f, 1360f);
+			limits(-22f, 1365f);
 			safeHouse();
 			Waves.level0();
 			stations();
@@ -46,7 +46,7 @@ namespace MeldaTorHost
 		{
 			level(120f, 120f, 141f, false, false);
 			floor(80f, 200f, -7f);
-			limits(102f, 159f);
+			limits(108f, 168f);
 			Waves.bossBattle();
 			stations();
 		}
@@ -56,13 +56,6 @@ namespace MeldaTorHost
 		{
 			PlayerKit.managers();
 			var player = PlayerKit.player(x, -4f);
-			var levelObject = Make.obj("Level");
-			Make.audio(levelObject);
-			_level = levelObject.AddComponent<Level>();
-			_level.lvl1Music = Make.sound(survival ? "survival_music" : "level1_music");
-			_level.lvl1SafeHouseMusic = Make.sound("safehouse_music");
-			_level.lvl1BossMusic = Make.sound("boss_music");
-
 			var cameraObject = Make.obj("Main Camera", null, x, 0f, "MainCamera");
 			cameraObject.transform.position = new Vector3(x, 0f, -10f);
 			var camera = cameraObject.AddComponent<Camera>();
@@ -75,6 +68,13 @@ namespace MeldaTorHost
 			Make.sprite(Make.obj("LateralFade", cameraObject, 95f, 0f), "fade_lateral");
 			Make.sprite(Make.obj("GameOverScreen", cameraObject, 0f, 31f), "game_over");
 			Make.sprite(Make.obj("LevelAchievedScreen", cameraObject, 0f, 0f), "level_achieved");
+			// After the camera: Level.Start reaches the wave controllers, which read the camera CameraMovement.Start sets up.
+			var levelObject = Make.obj("Level");
+			Make.audio(levelObject);
+			_level = levelObject.AddComponent<Level>();
+			_level.lvl1Music = Make.sound(survival ? "survival_music" : "level1_music");
+			_level.lvl1SafeHouseMusic = Make.sound("safehouse_music");
+			_level.lvl1BossMusic = Make.sound("boss_music");
 			hudObjects(cameraObject);
 
 			GameObject safeHouseCamera = null;
@@ -113,22 +113,22 @@ namespace MeldaTorHost
 		static void hudObjects(GameObject cameraObject)
 		{
 			var hud = Make.obj("HUD", cameraObject, 0f, 0f);
-			var weapon = _level.miniHudWeapon = Make.obj("MiniHudWeapon", hud, -15f, 8f).AddComponent<MiniHudWeapon>();
+			var weapon = _level.miniHudWeapon = Make.obj("MiniHudWeapon", hud, -12f, 8f).AddComponent<MiniHudWeapon>();
 			weapon.spriteRenderer = Make.sprite(Make.obj("Icon", weapon.gameObject), "hud_short");
 			weapon.textMesh = Make.text(Make.obj("Count", weapon.gameObject, 2f, 0f), "");
 			weapon.sprites = new[] { Make.art("hud_short"), Make.art("hud_long"), Make.art("hud_stake") };
-			var grenade = _level.miniHudGrenade = Make.obj("MiniHudGrenade", hud, -9f, 8f).AddComponent<MiniHudGrenade>();
+			var grenade = _level.miniHudGrenade = Make.obj("MiniHudGrenade", hud, -7f, 8f).AddComponent<MiniHudGrenade>();
 			grenade.spriteRenderer = Make.sprite(Make.obj("Icon", grenade.gameObject), "hud_volcano");
 			grenade.textMesh = Make.text(Make.obj("Count", grenade.gameObject, 2f, 0f), "");
 			grenade.sprites = new[] { Make.art("hud_volcano"), Make.art("hud_mortar"), Make.art("hud_c4") };
-			var lifes = _level.miniHudLifes = Make.obj("MiniHudLifes", hud, -3f, 8f).AddComponent<MiniHudLifes>();
+			var lifes = _level.miniHudLifes = Make.obj("MiniHudLifes", hud, -2f, 8f).AddComponent<MiniHudLifes>();
 			Make.sprite(lifes.gameObject, "hud_lifes");
 			lifes.textMesh = Make.text(Make.obj("Count", lifes.gameObject, 1.5f, 0f), "");
 			var timer = Make.obj("HudTimerController", hud, 3f, 8f).AddComponent<HudTimeController>();
 			timer._textmesh = Make.text(timer.gameObject, "00:00");
-			var streak = _level.streakController = Make.obj("StreakController", hud, 9f, 8f).AddComponent<StreakController>();
+			var streak = _level.streakController = Make.obj("StreakController", hud, 7f, 8f).AddComponent<StreakController>();
 			streak.textMesh = Make.text(streak.gameObject, "0");
-			var kills = _level.hudController = Make.obj("EnemiesHUD", hud, 14f, 8f).AddComponent<EnemiesHUDController>();
+			var kills = _level.hudController = Make.obj("EnemiesHUD", hud, 10f, 8f).AddComponent<EnemiesHUDController>();
 			kills.enemyKillCounterText = Make.text(Make.obj("Streak", kills.gameObject, 0f, 0f), "(0)");
 			kills.totalEnemyKillCounterText = Make.text(Make.obj("Total", kills.gameObject, 2f, 0f), "0");
 			kills.bossHealthContainer = Make.obj("BossHealth", hud, 0f, -8f);

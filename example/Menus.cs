@@ -69,7 +69,7 @@ namespace MeldaTorHost
 			return go;
 		}
 
-		// The pause menu (child of the level's camera), its tutorial box and gunpowder panel, the in-game tutorial and the sound controller's creator.
+		// The pause menu (child of the level's camera), its tutorial box and gunpowder panel, the in-game tutorial (Level_0) and the sound controller's creator.
 		public static void levelUi(GameObject mainCamera)
 		{
 			var pauseObject = Make.obj("Pause", mainCamera);
@@ -92,9 +92,12 @@ namespace MeldaTorHost
 			var x = -1f;
 			foreach (var color in new[] { "black", "green", "yellow" })
 				option(pause.itemsGunPowder, "Item_" + color + "gunpowder", x++, 0f, "0").AddComponent<CountGunPowderPause>();
-			var tutorial = Make.obj("TutorialInGame", mainCamera, 0f, 3f);
-			Make.sprite(tutorial, "tutorial_in_game");
-			tutorial.AddComponent<HiddenTutorial>();
+			if (Host.sceneName == "Level_0")
+			{
+				var tutorial = Make.obj("TutorialInGame", mainCamera, 0f, 3f);
+				Make.sprite(tutorial, "tutorial_in_game");
+				tutorial.AddComponent<HiddenTutorial>();
+			}
 			var creator = Make.obj("CreateSoundController");
 			creator.AddComponent<CreateSoundController>()._prefagSoundController = Resources.Load("SoundController") as GameObject;
 			creator.AddComponent<PauseSoundTestç>();

@@ -87,7 +87,6 @@ namespace MeldaTorHost
 			particles.prefabParticle = Host.prefab("Prefabs/Particles/Particle", () => particle("Particle"));
 			particles.prefaParticleGranade = Host.prefab("Prefabs/Particles/ParticleGranade", () => particle("ParticleGranade"));
 			particles.prefabParticleVolcano = Host.prefab("Prefabs/Particles/ParticleVolcano", () => particle("ParticleVolcano"));
-			particles.prefabParticleVolcano.AddComponent<TrailRenderer>();
 			particles.useTrailVolcano = true;
 
 			var items = Make.obj("ItemManager").AddComponent<ItemManager>();
@@ -202,11 +201,12 @@ namespace MeldaTorHost
 			return go;
 		}
 
-		// A particle of a burst: its look, trigger circle, body, and ParticleCollision (ParticleManager adds Particle).
+		// A particle of a burst: its look and trail, trigger circle, body, and ParticleCollision (ParticleManager adds Particle).
 		static GameObject particle(string name)
 		{
 			var go = Make.obj(name);
 			Make.sprite(go, name.ToLower());
+			go.AddComponent<TrailRenderer>();
 			Make.circle(go, 0.2f, true);
 			Make.body(go);
 			go.AddComponent<ParticleCollision>();

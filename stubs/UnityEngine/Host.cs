@@ -248,7 +248,7 @@ namespace UnityEngine
 
 		static void each(string message)
 		{
-			foreach (var b in _behaviours.ToArray())
+			foreach (var b in _behaviours.Where(x => x._live).ToArray())	// enabled during the pass: called from the next pass on, as in Unity
 				if (b._live && b._started && !b._destroyed)
 					call(b, message, null);
 		}

@@ -227,6 +227,7 @@ namespace UnityEngine
 
 		static void send(Collider2D a, Collider2D b, bool trigger, string what)
 		{
+			if (what != "Exit2D" && !(a.live && b.live)) return;	// one an earlier message of this step turned off
 			tell(a, b, trigger, what);
 			tell(b, a, trigger, what);
 		}

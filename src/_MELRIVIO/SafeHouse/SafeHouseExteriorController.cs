@@ -46,6 +46,7 @@ namespace LorriFen.MeldaTor
 		{
 			if (collider.transform.parent.tag == "Player")
 			{
+				if (_playerInDoor) _player.activeInput(true);
 				_playerInDoor = false;
 				StopCoroutine("showMessage");
 				StartCoroutine("hideMessage");
@@ -105,6 +106,7 @@ namespace LorriFen.MeldaTor
 			_levelManagerComponent.musicSafeHouse();
 			_player.transform.position = playerInsidePosition;
 			_player.activeInput(false);
+			_playerInDoor = false;
 		}
 	}
 }

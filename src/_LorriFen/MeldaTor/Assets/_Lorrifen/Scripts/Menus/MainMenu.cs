@@ -120,7 +120,7 @@ namespace LorriFen.MeldaTor {
 				} 
 
 				//verifica si presiono 'enter'
-				if (Input.GetKeyUp ("return")) {
+				if (Input.GetKeyDown ("return")) {
 					_audioSource.clip = navegationButton;
 					_audioSource.Play();
 					switch (selectOption)

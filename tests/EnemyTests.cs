@@ -1,0 +1,164 @@
+using System.Linq;
+using UnityEngine;
+using GAF.Core;
+using LorriFen.MeldaTor;
+using MeldaTorHost;
+using Xunit;
+using S = LorriFen.MeldaTor.EnemyAggresiveStates;
+
+namespace MeldaTorTests
+{
+	// Ground enemies (J23), their projectiles (J25) and death (J26), each set at a spot of "Level_0" (waves off),
+	// and the transition checks of GroundEnemyStatesMachine.
+	public class EnemyTests
+	{
+		static Player _player;
+
+		static EnemyEntity spawn(EnemyType type, int spot = 1, float x = 0f, float y = -4f)
+		{
+			Game.setup();
+			Host.loadScene("Level_0");
+			foreach (var waves in Object.FindObjectsOfType<EnemyWavesController>())
+				waves.gameObject.SetActive(false);
+			Game.run("2");
+			_player = GameObject.Find("Player").GetComponent<Player>();
+			_player.transform.position = new Vector3(x, y, 0f);
+			EnemiesManager.getInstance().setNewEnemy(type, spot, "True");
+			return EnemiesManager.getInstance().enemiesPoolManager.getActiveEnemies()[0].GetComponent<EnemyEntity>();
+		}
+
+		static string run(EnemyEntity enemy, int frames)
+		{
+			var seen = "";
+			for (var i = 0; i < frames; i++, Game.run("1"))
+				seen += enemy.enemyData.aggresiveState + " ";
+			return seen;
+		}
+
+		[Theory]
+		[InlineData(EnemyType.MELDATOR)]
+		[InlineData(EnemyType.PI_CHO)]
+		[InlineData(EnemyType.OX)]
+		[InlineData(EnemyType.HORSE)]
+		[InlineData(EnemyType.XIAO)]
+		[InlineData(EnemyType.TERRACOTA)]
+		public void groundEnemyAppearsChasesHitsThePlayerAndWaitsInVictoryTillHisRebirth(EnemyType type)
+		{
+			var enemy = spawn(type);
+			Assert.Contains(enemy.enemyData.name + "_appear", Host.takeSounds());
+			var seen = "";
+			while (_player.health == 30 && seen.Length < 8000)
+				seen += run(enemy, 1);
+			Assert.Equal(29, _player.health);
+			Assert.StartsWith("APPEAR", seen);
+			Assert.Contains("CHASE", seen);
+			Assert.True(enemy.transform.position.x < 25f);
+			Game.run("50");
+			Assert.Equal(EnemyPassiveStates.VICTORY, enemy.enemyData.passiveState);
+			Game.run("100");
+			Assert.Equal(EnemyAttitude.AGGRESIVE, enemy.enemyData.attitude);
+		}
+
+		[Fact]
+		public void meldaTorJumpsUpToThePlayersPlatformAndJumpsFrontOffItsEdge()
+		{
+			var meldaTor = spawn(EnemyType.MELDATOR, 0, 57f, 1.3f);
+			Assert.Contains("JUMP_UP LANDING", run(meldaTor, 150));
+			Assert.Equal(1.25f, meldaTor.transform.position.y, 2);
+			_player.transform.position = new Vector3(75f, -4f, 0f);
+			Assert.Contains("JUMP_FRONT", run(meldaTor, 200));
+			Assert.Equal(-4f, meldaTor.transform.position.y, 2);
+		}
+
+		[Fact]
+		public void piChoRestsInFrontOfAPlayerOutOfItsReach()
+		{
+			var piCho = spawn(EnemyType.PI_CHO, 1, 10f, 16.3f);
+			Make.box(Make.obj("Ledge", null, 10f, 14f, "Platform", 15), 4f, 0.5f);
+			var seen = run(piCho, 250);
+			Assert.DoesNotContain("TURN", seen);
+			Assert.Equal(S.REST, piCho.enemyData.aggresiveState);
+			Assert.InRange(piCho.transform.position.x, 10f, 12f);
+		}
+
+		[Fact]
+		public void terracotaLeapHurtsNoMoreAfterFrame58()
+		{
+			var terracota = spawn(EnemyType.TERRACOTA);
+			while (terracota.enemyData.aggresiveState != S.ATTACK_1)
+				Game.run("1");
+			_player.transform.position = new Vector3(35f, -4f, 0f);
+			var leap = terracota.transform.FindChild("AnimationManager/attack_1").GetComponent<GAFMovieClip>();
+			while (leap.currentFrame < 60)
+				Game.run("1");
+			_player.transform.position = new Vector3(terracota.transform.FindChild("Attack1Trigger").position.x, -4f, 0f);
+			Game.run("3");
+			Assert.Equal(30, _player.health);
+		}
+
+		[Theory]
+		[InlineData(EnemyType.HORSE, "Horse")]
+		[InlineData(EnemyType.XIAO, "Xiao")]
+		public void projectileLeavesTheSpotHitsThePlayerAndGoesBackToItsPool(EnemyType type, string name)
+		{
+			var enemy = spawn(type);
+			var shot = GameObject.Find(name + "_Projectile Container").transform.GetChild(0).gameObject;
+			while (!shot.activeSelf)
+				Game.run("1");
+			Assert.Equal(enemy.transform.FindChild("ProjectileSpot").position, shot.transform.position);
+			while (shot.activeSelf)
+				Game.run("1");
+			Assert.Equal(29, _player.health);
+		}
+
+		[Fact]
+		public void killedEnemyPlaysItsDeathDropsAnItemAndIsCounted()
+		{
+			var meldaTor = spawn(EnemyType.MELDATOR);
+			var deaths = new System.Collections.Generic.List<EnemyData>();
+			EnemiesManager.getInstance().enemyDeathEvent += deaths.Add;
+			while (meldaTor.gameObject.activeSelf)
+				Game.run("1 Fire");
+			Assert.Equal("meldator", deaths.Single().name);
+			var screen = Game.screen();
+			Assert.Contains("MeldaTor_Death(Clone)/dying1", screen);
+			Assert.Contains("meldator_death", screen);
+			Assert.Contains("ItemManager/Item(Clone)", screen);
+			Assert.Equal("1", GameObject.Find("Total").GetComponent<TextMesh>().text);
+			Game.run("40");
+			Assert.Null(GameObject.Find("MeldaTor_Death(Clone)"));
+		}
+
+		[Fact]
+		public void groundStatesMachineWaitsForAnimationsAndRestTime()
+		{
+			Game.setup();
+			Host.loadScene("Level_0");
+			Game.run("2");
+			var go = EnemiesManager.getInstance().enemiesPoolManager.getEnemy(EnemyType.MELDATOR);
+			var machine = new GroundEnemyStatesMachine(go.GetComponent<EnemyEntity>(), go.GetComponent<GroundEnemySensor>(), go.GetComponent<GroundEnemyAnimationController>(),
+				go.GetComponent<GroundEnemyMovementController>(), go.GetComponent<EnemySoundController>(), null);
+			System.Func<S, S> to = state => { machine.changeAggresiveState(state); return machine.currentAggresiveState; };
+			machine.changeAttitude(EnemyAttitude.AGGRESIVE);
+			Assert.Equal(S.APPEAR, to(S.APPEAR));
+			Assert.Equal(S.APPEAR, to(S.REST));
+			Game.run("20");
+			Assert.Equal(S.REST, to(S.REST));
+			Assert.Equal(S.REST, to(S.FALL));
+			Assert.Equal(S.ATTACK_1, to(S.ATTACK_1));
+			Assert.Equal(S.ATTACK_1, to(S.REST));
+			Assert.Equal(S.DAMAGE, to(S.DAMAGE));
+			Assert.Equal(S.DAMAGE, to(S.DAMAGE));
+			Assert.Equal(S.REST, to(S.REST));
+			Assert.Equal(S.REST, to(S.ATTACK_1));
+			Game.run("25");
+			Assert.Equal(S.ATTACK_1, to(S.ATTACK_1));
+			Game.run("30");
+			Assert.Equal(S.REST, to(S.REST));
+			Assert.Equal(S.TURN, to(S.TURN));
+			Assert.Equal(S.FALL, to(S.FALL));
+			Assert.Equal(S.FALL, to(S.REST));
+			Assert.Equal(S.LANDING, to(S.LANDING));
+		}
+	}
+}

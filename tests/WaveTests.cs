@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using LorriFen.MeldaTor;
+using MeldaTorHost;
+using Xunit;
+using Controller = LorriFen.MeldaTor.EnemyWavesController;
+using State = LorriFen.MeldaTor.EnemyWavesController.EnemySpotControllerState;
+
+namespace MeldaTorTests
+{
+	// J21 enemies manager and pools, J22 enemy waves.
+	public class WaveTests
+	{
+		static GameObject player { get { return GameObject.Find("Player"); } }
+
+		static Controller controller(int id)
+		{
+			return GameObject.Find("EnemyWavesController_" + id).GetComponent<Controller>();
+		}
+
+		static EnemyEntity[] enemies()
+		{
+			return Host.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<EnemyEntity>()).Where(e => e != null).ToArray();
+		}
+
+		static void until(Func<bool> done, string held = "")
+		{
+			for (var i = 0; i < 600 && !done(); i++)
+				Game.run("1 " + held);
+			Assert.True(done());
+		}
+
+		static void to(float x)
+		{
+			player.transform.position = new Vector3(x, -4f, 0f);
+			Game.run("2");
+		}
+
+		// The scene, the player put at x before the level starts (Level.Start initializes the controllers), the tutorial card closed.
+		static void start(string scene, float x, Action setup = null)
+		{
+			Game.setup();
+			Host.loadScene(scene);
+			player.transform.position = new Vector3(x, -4f, 0f);
+			if (setup != null)
+				setup();
+			Game.run("5 a");
+			Game.run("5");
+		}
+
+		[Fact]
+		public void levelStartFillsThePoolsAndRegistersSpotsAndControllersByTheirIds()
+		{
+			start("Level_0", 0f);
+			var pool = GameObject.Find("Enemies Pool").transform;
+			foreach (var size in "MeldaTor:8 MeldaTor_Death:8 PiCho_Projectile:12 Tengu:4 Tengu_Death:4 Tengu_Projectile:8 Terracota:6 Nian:1".Split(' '))
+			{
+				var container = pool.FindChild(size.Split(':')[0] + " Container");
+				Assert.Equal(int.Parse(size.Split(':')[1]), container.childCount);
+				Assert.False(container.GetChild(0).gameObject.activeSelf);
+			}
+			var spot = EnemiesManager.getInstance().enemySpots[9];
+			Assert.Equal(new Vector3(1345f, -3f, 0f), spot.position);
+			Assert.False(spot.GetComponent<Renderer>().enabled);
+			Assert.Equal(State.WAITING_ACTIVATION, controller(4).spotControllerState);
+		}
+
+		[Fact]
+		public void playerDeathAndRebirthReachEveryEnemy()
+		{
+			start("Level_0", 38f);
+			until(() => enemies().Length == 2, "Horizontal=1");
+			Assert.All(enemies(), e => Assert.True(e.GetComponent<EnemySensor>().enemyPerception.playerIsLive));
+			player.GetComponent<Player>().hitByEnemy("ox", 0, 1, 1);
+			Assert.All(enemies(), e => Assert.False(e.GetComponent<EnemySensor>().enemyPerception.playerIsLive));
+			until(() => EnemiesManager.getInstance().playerIsLive);
+			Assert.All(enemies(), e => Assert.True(e.GetComponent<EnemySensor>().enemyPerception.playerIsLive));
+		}
+
+		// Level_0's first fixed controller: its waves in order at their spots, the camera waiting at 40 until the last enemy dies.
+		[Fact]
+		public void aFixedControllerPlaysItsWavesWhileTheCameraWaits()
+		{
+			start("Level_0", 0f);
+			Assert.Equal(State.WAITING_ACTIVATION, controller(0).spotControllerState);
+			until(() => controller(0).spotControllerState == State.ACTIVE, "Horizontal=1");
+			Assert.True(player.transform.position.x > 40f);
+			var first = enemies().OrderBy(e => e.transform.position.x).ToArray();
+			Assert.Equal("meldator@25 meldator@56", string.Join(" ", first.Select(e => e.enemyData.name + "@" + e.transform.position.x)));
+			Game.run("60 Horizontal=1");
+			Assert.Equal(40f, Camera.main.transform.position.x);
+			foreach (var enemy in first)
+				enemy.kill();
+			Assert.Empty(enemies());
+			until(() => enemies().Length == 2);
+			Assert.Equal("ox picho", string.Join(" ", enemies().Select(e => e.enemyData.name).OrderBy(n => n)));
+			foreach (var enemy in enemies())
+				enemy.kill();
+			Assert.Equal(State.FINALIZED, controller(0).spotControllerState);
+			Game.run("30 Horizontal=1");
+			Assert.True(Camera.main.transform.position.x > 40f);
+		}
+
+		// Controllers the player is past end at the start; in-camera ones end past their deactivation; traps start inside their radius.
+		[Fact]
+		public void startAndEndConditionsByControllerType()
+		{
+			start("Level_0", 90f);
+			Assert.Equal(State.FINALIZED, controller(0).spotControllerState);
+			until(() => controller(1).spotControllerState == State.ACTIVE, "Horizontal=1");
+			Assert.Single(enemies());
+			to(250f);
+			Assert.Equal(State.FINALIZED, controller(1).spotControllerState);
+			Assert.Equal(State.WAITING_ACTIVATION, controller(2).spotControllerState);
+			to(257f);
+			Assert.Equal(State.ACTIVE, controller(2).spotControllerState);
+			Assert.Equal("tengu@250 terracota@275", string.Join(" ", enemies().Skip(1).Select(e => e.enemyData.name + "@" + e.transform.position.x).OrderBy(n => n)));
+		}
+
+		static EnemiesInWave wave(EnemyType type, int spot)
+		{
+			var wave = new EnemiesInWave();
+			wave.enemiesInWave.Add(new EnemyAppearData { enemyType = type, spotId = spot });
+			return wave;
+		}
+
+		// Survival_test's controller as an in-camera one playing 3 one-enemy waves; each kill starts the next wave.
+		static string play(Controller.PlaylistType type, int kills)
+		{
+			start("Survival_test", 0f, () =>
+			{
+				var c = controller(0);
+				c.controllerType = Controller.WaveControllerType.IN_CAMERA;
+				c.deactivationPosition = 1000f;
+				c.playlistType = type;
+				c.enemyWaves = new List<EnemiesInWave> { wave(EnemyType.MELDATOR, 0), wave(EnemyType.OX, 1), wave(EnemyType.HORSE, 0) };
+			});
+			var seen = "";
+			for (var i = 0; i < kills; i++)
+			{
+				until(() => enemies().Length == 1);
+				seen += enemies()[0].enemyData.name + " ";
+				enemies()[0].kill();
+			}
+			Game.run("60");
+			return seen + controller(0).spotControllerState + " " + enemies().Length;
+		}
+
+		[Fact]
+		public void playlistsPlayInOrderOrShuffledAndEndUnlessEndless()
+		{
+			Assert.Equal("meldator ox horse FINALIZED 0", play(Controller.PlaylistType.SECUENTIAL, 3));
+			Assert.Equal("meldator ox horse meldator ox horse meldator ACTIVE 1", play(Controller.PlaylistType.SECUENTIAL_ENDLESS, 7));
+			var random = play(Controller.PlaylistType.RANDOMIC, 3).Split(' ');
+			Assert.Equal("horse meldator ox", string.Join(" ", random.Take(3).OrderBy(n => n)));
+			Assert.Equal("FINALIZED 0", random[3] + " " + random[4]);
+			Assert.EndsWith("ACTIVE 1", play(Controller.PlaylistType.RANDOMIC_ENDLESS, 7));
+		}
+
+		// Survival: a wave that asks for a third Tengu gets a ground enemy instead.
+		[Fact]
+		public void survivalKeepsAtMostTwoTengu()
+		{
+			start("Survival_test", 0f, () => controller(0).enemyWaves = Enumerable.Range(0, 14).Select(i => wave(EnemyType.TENGU, 4)).ToList());
+			var manager = EnemiesManager.getInstance();
+			until(() => manager.getActiveEnemyCount(EnemyType.TENGU) == 1);
+			for (var i = 0; i < 2; i++)
+			{
+				manager.setNewEnemy(EnemyType.MELDATOR, 0, "True");
+				enemies().First(e => e.enemyData.type == EnemyType.MELDATOR).kill();
+				Game.run("60");
+			}
+			Assert.Equal(2, manager.getActiveEnemyCount(EnemyType.TENGU));
+			Assert.Equal(3, enemies().Length);
+		}
+	}
+}
