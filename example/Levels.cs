@@ -158,12 +158,16 @@ namespace MeldaTorHost
 			death.AddComponent<DeathTrigger>();
 		}
 
-		// The camera stops where each fixed wave controller waits for the player.
+		// The camera stops where each fixed wave controller waits for the player; their markers are seen only in the editor.
 		static void stations()
 		{
 			_camera.stationPosition = Object.FindObjectsOfType<EnemyWavesController>()
 				.Where(w => w.controllerType == EnemyWavesController.WaveControllerType.FIXED)
 				.Select(w => w.activationPosition).OrderBy(p => p).ToList();
+			var guides = Make.obj("Guides");
+			guides.AddComponent<DisableOnAwake>();
+			foreach (var x in _camera.stationPosition)
+				Make.sprite(Make.obj("CameraStation", guides, x, 0f), "camera_station");
 		}
 
 		// Level_0's first safe house: its door outside, and inside (seen by the "SafeHouse Camera") the way out and the merchant.

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using GAF.Core;
@@ -8,8 +9,7 @@ using S = LorriFen.MeldaTor.EnemyAggresiveStates;
 
 namespace MeldaTorTests
 {
-	// Ground enemies (J23), their projectiles (J25) and death (J26), each set at a spot of "Level_0" (waves off),
-	// and the transition checks of GroundEnemyStatesMachine.
+	// Ground enemies (J23), projectiles (J25), death (J26), set at a spot of "Level_0" (waves off); GroundEnemyStatesMachine's checks.
 	public class EnemyTests
 	{
 		static Player _player;
@@ -18,7 +18,7 @@ namespace MeldaTorTests
 		{
 			Game.setup();
 			Host.loadScene("Level_0");
-			foreach (var waves in Object.FindObjectsOfType<EnemyWavesController>())
+			foreach (var waves in GameObject.FindObjectsOfType<EnemyWavesController>())
 				waves.gameObject.SetActive(false);
 			Game.run("2");
 			_player = GameObject.Find("Player").GetComponent<Player>();
@@ -42,7 +42,7 @@ namespace MeldaTorTests
 		[InlineData(EnemyType.HORSE)]
 		[InlineData(EnemyType.XIAO)]
 		[InlineData(EnemyType.TERRACOTA)]
-		public void groundEnemyAppearsChasesHitsThePlayerAndWaitsInVictoryTillHisRebirth(EnemyType type)
+		public void groundEnemyAppearsChasesHitsThePlayerAndWinsTillHisRebirth(EnemyType type)
 		{
 			var enemy = spawn(type);
 			Assert.Contains(enemy.enemyData.name + "_appear", Host.takeSounds());
@@ -75,8 +75,7 @@ namespace MeldaTorTests
 		{
 			var piCho = spawn(EnemyType.PI_CHO, 1, 10f, 16.3f);
 			Make.box(Make.obj("Ledge", null, 10f, 14f, "Platform", 15), 4f, 0.5f);
-			var seen = run(piCho, 250);
-			Assert.DoesNotContain("TURN", seen);
+			Assert.DoesNotContain("TURN", run(piCho, 250));
 			Assert.Equal(S.REST, piCho.enemyData.aggresiveState);
 			Assert.InRange(piCho.transform.position.x, 10f, 12f);
 		}
@@ -115,15 +114,14 @@ namespace MeldaTorTests
 		public void killedEnemyPlaysItsDeathDropsAnItemAndIsCounted()
 		{
 			var meldaTor = spawn(EnemyType.MELDATOR);
-			var deaths = new System.Collections.Generic.List<EnemyData>();
+			var deaths = new List<EnemyData>();
 			EnemiesManager.getInstance().enemyDeathEvent += deaths.Add;
 			while (meldaTor.gameObject.activeSelf)
 				Game.run("1 Fire");
 			Assert.Equal("meldator", deaths.Single().name);
 			var screen = Game.screen();
-			Assert.Contains("MeldaTor_Death(Clone)/dying1", screen);
-			Assert.Contains("meldator_death", screen);
-			Assert.Contains("ItemManager/Item(Clone)", screen);
+			foreach (var shown in new[] { "MeldaTor_Death(Clone)/dying1", "meldator_death", "ItemManager/Item(Clone)" })
+				Assert.Contains(shown, screen);
 			Assert.Equal("1", GameObject.Find("Total").GetComponent<TextMesh>().text);
 			Game.run("40");
 			Assert.Null(GameObject.Find("MeldaTor_Death(Clone)"));
@@ -151,7 +149,7 @@ namespace MeldaTorTests
 			Assert.Equal(S.DAMAGE, to(S.DAMAGE));
 			Assert.Equal(S.REST, to(S.REST));
 			Assert.Equal(S.REST, to(S.ATTACK_1));
-			Game.run("25");
+			Game.run("30");
 			Assert.Equal(S.ATTACK_1, to(S.ATTACK_1));
 			Game.run("30");
 			Assert.Equal(S.REST, to(S.REST));

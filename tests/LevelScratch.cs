@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using LorriFen.MeldaTor;
 using MeldaTorHost;
@@ -13,14 +12,14 @@ namespace MeldaTorTests
 		public LevelScratch(ITestOutputHelper o) { _out = o; }
 
 		[Fact]
-		public void bossLife()
+		public void door()
 		{
 			Game.setup();
-			Host.loadScene("BossBattle_test");
-			Game.run("20 Horizontal=1");
-			Game.run("200");
-			var nian = GameObject.Find("Nian(Clone)").GetComponent<NianEntity>();
-			for (int i = 0; i < 16; i++) { Game.run("500 Fire"); _out.WriteLine(Time.time + " " + nian.enemyData.currentLive + " " + nian.enemyData.aggresiveState + " lives " + GameObject.Find("MiniHudLifes").GetComponent<MiniHudLifes>().textMesh.text); }
+			Host.loadScene("Level_0");
+			foreach (var l in new[] { "50 Horizontal=1", "10", "1 a" }) Game.run(l);
+			var p = GameObject.Find("Player");
+			bool last = true;
+			for (int i = 0; i < 150; i++) { Game.run("1"); var cur = p.GetComponent<Player>().getInput(); if (cur != last) _out.WriteLine(Time.time + " " + cur + " " + p.transform.position + " " + System.Environment.StackTrace.Length); last = cur; }
 		}
 	}
 }

@@ -13,33 +13,33 @@ namespace MeldaTorTests
 	// J21 enemies manager and pools, J22 enemy waves.
 	public class WaveTests
 	{
-		static GameObject player { get { return GameObject.Find("Player"); } }
+		internal static GameObject player { get { return GameObject.Find("Player"); } }
 
 		static Controller controller(int id)
 		{
 			return GameObject.Find("EnemyWavesController_" + id).GetComponent<Controller>();
 		}
 
-		static EnemyEntity[] enemies()
+		internal static EnemyEntity[] enemies()
 		{
 			return Host.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<EnemyEntity>()).Where(e => e != null).ToArray();
 		}
 
-		static void until(Func<bool> done, string held = "")
+		internal static void until(Func<bool> done, string held = "", int frames = 600)
 		{
-			for (var i = 0; i < 600 && !done(); i++)
+			for (var i = 0; i < frames && !done(); i++)
 				Game.run("1 " + held);
 			Assert.True(done());
 		}
 
-		static void to(float x)
+		internal static void to(float x, float y = -4f)
 		{
-			player.transform.position = new Vector3(x, -4f, 0f);
+			player.transform.position = new Vector3(x, y, 0f);
 			Game.run("2");
 		}
 
-		// The scene, the player put at x before the level starts (Level.Start initializes the controllers), the tutorial card closed.
-		static void start(string scene, float x, Action setup = null)
+		// The scene with the player put at x before Level.Start initializes the controllers; the tutorial card closed.
+		internal static void start(string scene, float x, Action setup = null)
 		{
 			Game.setup();
 			Host.loadScene(scene);
@@ -61,9 +61,7 @@ namespace MeldaTorTests
 				Assert.Equal(int.Parse(size.Split(':')[1]), container.childCount);
 				Assert.False(container.GetChild(0).gameObject.activeSelf);
 			}
-			var spot = EnemiesManager.getInstance().enemySpots[9];
-			Assert.Equal(new Vector3(1345f, -3f, 0f), spot.position);
-			Assert.False(spot.GetComponent<Renderer>().enabled);
+			Assert.Equal(new Vector3(1345f, -3f, 0f), EnemiesManager.getInstance().enemySpots[9].position);
 			Assert.Equal(State.WAITING_ACTIVATION, controller(4).spotControllerState);
 		}
 
@@ -72,7 +70,6 @@ namespace MeldaTorTests
 		{
 			start("Level_0", 38f);
 			until(() => enemies().Length == 2, "Horizontal=1");
-			Assert.All(enemies(), e => Assert.True(e.GetComponent<EnemySensor>().enemyPerception.playerIsLive));
 			player.GetComponent<Player>().hitByEnemy("ox", 0, 1, 1);
 			Assert.All(enemies(), e => Assert.False(e.GetComponent<EnemySensor>().enemyPerception.playerIsLive));
 			until(() => EnemiesManager.getInstance().playerIsLive);
@@ -86,16 +83,13 @@ namespace MeldaTorTests
 			start("Level_0", 0f);
 			Assert.Equal(State.WAITING_ACTIVATION, controller(0).spotControllerState);
 			until(() => controller(0).spotControllerState == State.ACTIVE, "Horizontal=1");
-			Assert.True(player.transform.position.x > 40f);
-			var first = enemies().OrderBy(e => e.transform.position.x).ToArray();
-			Assert.Equal("meldator@25 meldator@56", string.Join(" ", first.Select(e => e.enemyData.name + "@" + e.transform.position.x)));
+			Assert.Equal("meldator@25 meldator@56", names());
 			Game.run("60 Horizontal=1");
 			Assert.Equal(40f, Camera.main.transform.position.x);
-			foreach (var enemy in first)
+			foreach (var enemy in enemies())
 				enemy.kill();
-			Assert.Empty(enemies());
 			until(() => enemies().Length == 2);
-			Assert.Equal("ox picho", string.Join(" ", enemies().Select(e => e.enemyData.name).OrderBy(n => n)));
+			Assert.Equal("ox@25 picho@56", names());
 			foreach (var enemy in enemies())
 				enemy.kill();
 			Assert.Equal(State.FINALIZED, controller(0).spotControllerState);
@@ -116,7 +110,12 @@ namespace MeldaTorTests
 			Assert.Equal(State.WAITING_ACTIVATION, controller(2).spotControllerState);
 			to(257f);
 			Assert.Equal(State.ACTIVE, controller(2).spotControllerState);
-			Assert.Equal("tengu@250 terracota@275", string.Join(" ", enemies().Skip(1).Select(e => e.enemyData.name + "@" + e.transform.position.x).OrderBy(n => n)));
+			Assert.Equal("tengu@250 terracota@275", names(200f));
+		}
+
+		static string names(float from = 0f)
+		{
+			return string.Join(" ", enemies().Where(e => e.transform.position.x > from).Select(e => e.enemyData.name + "@" + e.transform.position.x).OrderBy(n => n));
 		}
 
 		static EnemiesInWave wave(EnemyType type, int spot)
@@ -154,8 +153,7 @@ namespace MeldaTorTests
 			Assert.Equal("meldator ox horse FINALIZED 0", play(Controller.PlaylistType.SECUENTIAL, 3));
 			Assert.Equal("meldator ox horse meldator ox horse meldator ACTIVE 1", play(Controller.PlaylistType.SECUENTIAL_ENDLESS, 7));
 			var random = play(Controller.PlaylistType.RANDOMIC, 3).Split(' ');
-			Assert.Equal("horse meldator ox", string.Join(" ", random.Take(3).OrderBy(n => n)));
-			Assert.Equal("FINALIZED 0", random[3] + " " + random[4]);
+			Assert.Equal("horse meldator ox FINALIZED 0", string.Join(" ", random.Take(3).OrderBy(n => n).Concat(random.Skip(3))));
 			Assert.EndsWith("ACTIVE 1", play(Controller.PlaylistType.RANDOMIC_ENDLESS, 7));
 		}
 

@@ -207,7 +207,9 @@ namespace UnityEngine
 			if (lift > 0f)
 			{
 				t.position = t.position + new Vector3(0, lift, 0);
-				rb.velocity = new Vector2(rb.velocity.x, 0f);
+				// Resting, it loses sideways speed to friction (Unity's default, 0.4).
+				float slow = 0.4f * -gravity.y * rb.gravityScale * dt;
+				rb.velocity = new Vector2(Math.Abs(rb.velocity.x) <= slow ? 0f : rb.velocity.x - Math.Sign(rb.velocity.x) * slow, 0f);
 			}
 			// Met from the side (less deep across than up and down), a wall pushes the body back out.
 			foreach (var c in own)
