@@ -41,7 +41,7 @@ namespace MeldaTorHost
 		{
 			var go = Make.obj("Tengu", null, 0f, 0f, "Enemy");
 			Make.body(go, 1f);
-			Make.circle(go, 1.2f);
+			Make.circle(go, 1.5f);
 			var sounds = go.AddComponent<EnemySoundController>();
 			Make.audio(go);
 			sounds.idleSound = Make.sound("tengu_idle");
@@ -57,7 +57,7 @@ namespace MeldaTorHost
 			Make.anims(go, "AnimationManager", "appear:20", "idle~:24", "fly~:16", "attack_1:45");
 			sensor.defenseCollider = Make.obj("DefenseCollider", go, 0f, 0f, "Enemy");
 			sensor.defenseCollider.AddComponent<EnemyDefenseCollider>();
-			Make.box(sensor.defenseCollider, 2f, 2f);
+			Make.box(sensor.defenseCollider, 3f, 3f);
 			sensor.belowPhysicTrigger = Make.obj("BelowTrigger", go, 0f, -1.4f);
 			sensor.belowPhysicTrigger.AddComponent<EnemyPhysicTrigger>().triggerPosition = EnemyPhysicTrigger.PhysicsTriggerPosition.BELOW;
 			Make.box(sensor.belowPhysicTrigger, 1f, 0.4f, true);
