@@ -19,15 +19,19 @@ namespace MeldaTorHost
 			Host.registerScene("BossBattle_test", bossBattle);
 		}
 
+		// Level_0's first safe house is its initial house: the scripts pin its interior at x 447 (the player walks x 440-470 in it),
+		// so the player starts at level0Start, the door 15 ahead, and the waves, spots, platforms, boss and end lie level0X right.
+		public const float level0X = 440f, level0Start = level0X - 15f;
+
 		static void level0()
 		{
-			level(0f, 0f, 1336f, false, true);
-			floor(-40f, 1400f, -7f);
-			platform(60f, -1f, 10f);
-			platform(200f, -1f, 10f);
-			platform(700f, -1f, 10f);
-			limits(-22f, 1365f);
-			safeHouse();
+			level(level0Start, level0Start, level0X + 1336f, false, true);
+			floor(level0Start - 40f, level0X + 1400f, -7f);
+			platform(level0X + 60f, -1f, 10f);
+			platform(level0X + 200f, -1f, 10f);
+			platform(level0X + 700f, -1f, 10f);
+			limits(level0Start - 22f, level0X + 1365f);
+			safeHouse(level0Start + 15f);
 			Waves.level0();
 			stations();
 		}
@@ -170,10 +174,10 @@ namespace MeldaTorHost
 				Make.sprite(Make.obj("CameraStation", guides, x, 0f), "camera_station");
 		}
 
-		// Level_0's first safe house: its door outside, and inside (seen by the "SafeHouse Camera") the way out and the merchant.
-		static void safeHouse()
+		// Level_0's first safe house: its door outside (at doorX), and inside (seen by the "SafeHouse Camera") the way out and the merchant.
+		static void safeHouse(float doorX)
 		{
-			var door = Make.obj("SafeHouseDoor", null, 15f, -3f);
+			var door = Make.obj("SafeHouseDoor", null, doorX, -3f);
 			Make.sprite(door, "safehouse_door");
 			Make.box(door, 4f, 6f, true);
 			Make.sprite(Make.obj("Message", door, 0f, 5f), "safehouse_enter_message");
@@ -193,8 +197,8 @@ namespace MeldaTorHost
 			Make.sprite(Make.obj("Message", exit, 0f, 5f), "safehouse_exit_message");
 			var interior = exit.AddComponent<SafeHouseInteriorController>();
 			interior._levelManagerComponent = _level;
-			interior.cameraOutsidePosition = new Vector2(22f, 0f);
-			interior.playerOutsidePosition = new Vector2(22f, -4f);
+			interior.cameraOutsidePosition = new Vector2(doorX + 7f, 0f);
+			interior.playerOutsidePosition = new Vector2(doorX + 7f, -4f);
 
 			merchantMenu(inside);
 			var merchant = Make.obj("Merchant", inside, 8f, -2f);

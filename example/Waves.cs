@@ -12,27 +12,28 @@ namespace MeldaTorHost
 	// called by the level builders. Ground spots stand on the floor (top y = -6), air spots fly at y = 5.
 	public static class Waves
 	{
-		// Fixed waves at 40 and 400 (the camera waits there), an in-camera random playlist from 100 to 180,
-		// a trap at 260, and Nian at the end.
+		// Past the first safe house (x = Levels.level0X + these): fixed waves at 40 and 400 (the camera waits there),
+		// an in-camera random playlist from 100 to 180, a trap at 260, and Nian at the end.
 		public static void level0()
 		{
-			spots(0, 56f, -4f, 25f, -4f, 118f, -4f, 116f, 5f, 275f, -4f, 250f, 5f, 412f, 5f, 388f, 5f, 416f, -4f, 1345f, -3f);
-			waves(0, Type.FIXED, 40f, Playlist.SECUENTIAL, Iteration.ALL_ENEMIES_KILLED,
+			const float x = Levels.level0X;
+			spots(0, x, 56f, -4f, 25f, -4f, 118f, -4f, 116f, 5f, 275f, -4f, 250f, 5f, 412f, 5f, 388f, 5f, 416f, -4f, 1345f, -3f);
+			waves(0, Type.FIXED, x + 40f, Playlist.SECUENTIAL, Iteration.ALL_ENEMIES_KILLED,
 				wave(EnemyType.MELDATOR, 0, EnemyType.MELDATOR, 1), wave(EnemyType.OX, 1, EnemyType.PI_CHO, 0));
-			waves(1, Type.IN_CAMERA, 100f, Playlist.RANDOMIC, Iteration.ALL_ENEMIES_KILLED,
-				wave(EnemyType.HORSE, 2), wave(EnemyType.XIAO, 2), wave(EnemyType.TENGU, 3)).deactivationPosition = 180f;
+			waves(1, Type.IN_CAMERA, x + 100f, Playlist.RANDOMIC, Iteration.ALL_ENEMIES_KILLED,
+				wave(EnemyType.HORSE, 2), wave(EnemyType.XIAO, 2), wave(EnemyType.TENGU, 3)).deactivationPosition = x + 180f;
 			var trap = waves(2, Type.TRAP, 0f, Playlist.SECUENTIAL, Iteration.ALL_ENEMIES_KILLED, wave(EnemyType.TERRACOTA, 4, EnemyType.TENGU, 5));
-			trap.trapCenter = new Vector2(260f, -4f);
+			trap.trapCenter = new Vector2(x + 260f, -4f);
 			trap.trapRadius = 4f;
-			waves(3, Type.FIXED, 400f, Playlist.SECUENTIAL, Iteration.ALL_ENEMIES_KILLED,
+			waves(3, Type.FIXED, x + 400f, Playlist.SECUENTIAL, Iteration.ALL_ENEMIES_KILLED,
 				wave(EnemyType.TENGU, 6, EnemyType.TENGU, 7), wave(EnemyType.MELDATOR, 8, EnemyType.HORSE, 8));
-			boss(4, 1300f, 9);
+			boss(4, x + 1300f, 9);
 		}
 
 		// One endless random playlist of 14 waves (the first 6 at start, more as the waves go by), a new wave on each kill.
 		public static void survival()
 		{
-			spots(0, -15f, -4f, 15f, -4f, -9f, 1f, 9f, 1f, 0f, 5f);
+			spots(0, 0f, -15f, -4f, 15f, -4f, -9f, 1f, 9f, 1f, 0f, 5f);
 			waves(0, Type.SURVIVAL, -100f, Playlist.RANDOMIC_ENDLESS, Iteration.ENEMY_KILLED,
 				wave(EnemyType.MELDATOR, 0), wave(EnemyType.MELDATOR, 1), wave(EnemyType.PI_CHO, 2), wave(EnemyType.OX, 1),
 				wave(EnemyType.TENGU, 4), wave(EnemyType.TENGU, 4, EnemyType.MELDATOR, 0),
@@ -45,7 +46,7 @@ namespace MeldaTorHost
 		// Nian waits at 150; the battle starts when the player passes 125.
 		public static void bossBattle()
 		{
-			spots(0, 150f, -3f);
+			spots(0, 0f, 150f, -3f);
 			boss(0, 125f, 0);
 		}
 
@@ -56,12 +57,12 @@ namespace MeldaTorHost
 			controller.bossSpotId = spot;
 		}
 
-		// Spots from the first id on, at the (x, y) pairs given.
-		static void spots(int firstId, params float[] positions)
+		// Spots from the first id on, at the (x, y) pairs given, moved dx right.
+		static void spots(int firstId, float dx, params float[] positions)
 		{
 			for (var i = 0; i < positions.Length / 2; i++)
 			{
-				var go = Make.obj("EnemySpot_" + (firstId + i), null, positions[2 * i], positions[2 * i + 1]);
+				var go = Make.obj("EnemySpot_" + (firstId + i), null, dx + positions[2 * i], positions[2 * i + 1]);
 				Make.sprite(go, "enemy_spot");
 				go.AddComponent<EnemySpot>();
 			}

@@ -8,15 +8,15 @@ using State = LorriFen.MeldaTor.EnemyAggresiveStates;
 
 namespace MeldaTorTests
 {
-	// J24 Tengu (Level_0's fixed wave at 400) and J27 Nian (BossBattle_test).
+	// J24 Tengu (Level_0's fixed wave at X + 400) and J27 Nian (BossBattle_test).
 	public class BossTests
 	{
 		static int health { get { return player.GetComponent<Player>().health; } }
 
-		// The two Tengu of the wave at 400, the player having walked there from 390.
+		// The two Tengu of the wave at X + 400, the player having walked there from X + 390.
 		static TenguEntity[] tengus()
 		{
-			start("Level_0", 390f);
+			start("Level_0", X + 390f);
 			Game.run("40 Horizontal=1");
 			return enemies().OfType<TenguEntity>().ToArray();
 		}
@@ -25,8 +25,8 @@ namespace MeldaTorTests
 		static TenguEntity tengu()
 		{
 			var both = tengus();
-			both.First(t => t.transform.position.x > 400f).kill();
-			return both.First(t => t.transform.position.x < 400f);
+			both.First(t => t.transform.position.x > X + 400f).kill();
+			return both.First(t => t.transform.position.x < X + 400f);
 		}
 
 		// Nian once the player has walked past 125.

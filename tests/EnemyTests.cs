@@ -13,8 +13,9 @@ namespace MeldaTorTests
 	public class EnemyTests
 	{
 		static Player _player;
+		const float X = Levels.level0X;
 
-		static EnemyEntity spawn(EnemyType type, int spot = 1, float x = 0f, float y = -4f)
+		static EnemyEntity spawn(EnemyType type, int spot = 1, float x = X + 5f, float y = -4f)
 		{
 			Game.setup();
 			Host.loadScene("Level_0");
@@ -52,7 +53,7 @@ namespace MeldaTorTests
 			Assert.Equal(29, _player.health);
 			Assert.StartsWith("APPEAR", seen);
 			Assert.Contains("CHASE", seen);
-			Assert.True(enemy.transform.position.x < 25f);
+			Assert.True(enemy.transform.position.x < X + 25f);
 			Game.run("50");
 			Assert.Equal(EnemyPassiveStates.VICTORY, enemy.enemyData.passiveState);
 			Game.run("100");
@@ -62,10 +63,10 @@ namespace MeldaTorTests
 		[Fact]
 		public void meldaTorJumpsUpToThePlayersPlatformAndJumpsFrontOffItsEdge()
 		{
-			var meldaTor = spawn(EnemyType.MELDATOR, 0, 57f, 1.3f);
+			var meldaTor = spawn(EnemyType.MELDATOR, 0, X + 57f, 1.3f);
 			Assert.Contains("JUMP_UP LANDING", run(meldaTor, 150));
 			Assert.Equal(1.25f, meldaTor.transform.position.y, 2);
-			_player.transform.position = new Vector3(75f, -4f, 0f);
+			_player.transform.position = new Vector3(X + 75f, -4f, 0f);
 			Assert.Contains("JUMP_FRONT", run(meldaTor, 200));
 			Assert.Equal(-4f, meldaTor.transform.position.y, 2);
 		}
@@ -73,11 +74,11 @@ namespace MeldaTorTests
 		[Fact]
 		public void piChoRestsInFrontOfAPlayerOutOfItsReach()
 		{
-			var piCho = spawn(EnemyType.PI_CHO, 1, 10f, 16.3f);
-			Make.box(Make.obj("Ledge", null, 10f, 14f, "Platform", 15), 4f, 0.5f);
+			var piCho = spawn(EnemyType.PI_CHO, 1, X + 10f, 16.3f);
+			Make.box(Make.obj("Ledge", null, X + 10f, 14f, "Platform", 15), 4f, 0.5f);
 			Assert.DoesNotContain("TURN", run(piCho, 250));
 			Assert.Equal(S.REST, piCho.enemyData.aggresiveState);
-			Assert.InRange(piCho.transform.position.x, 10f, 12f);
+			Assert.InRange(piCho.transform.position.x, X + 10f, X + 12f);
 		}
 
 		[Fact]
@@ -86,7 +87,7 @@ namespace MeldaTorTests
 			var terracota = spawn(EnemyType.TERRACOTA);
 			while (terracota.enemyData.aggresiveState != S.ATTACK_1)
 				Game.run("1");
-			_player.transform.position = new Vector3(35f, -4f, 0f);
+			_player.transform.position = new Vector3(X + 35f, -4f, 0f);
 			var leap = terracota.transform.FindChild("AnimationManager/attack_1").GetComponent<GAFMovieClip>();
 			while (leap.currentFrame < 60)
 				Game.run("1");

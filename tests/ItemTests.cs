@@ -17,6 +17,7 @@ namespace MeldaTorTests
 		}
 
 		static Level level { get { return GameObject.Find("Level").GetComponent<Level>(); } }
+		const float startX = Levels.level0Start;
 
 		[Fact]
 		public void playerStartFillsTheInventoryWithItsKit()
@@ -70,19 +71,19 @@ namespace MeldaTorTests
 			start();
 			Game.run("26 Horizontal=1");
 			Game.run("1 Horizontal=1 Jump");
-			Game.run("110 Horizontal=1");
+			Game.run("160 Horizontal=1");
 			Game.run("20 Fire");
 			Assert.Equal("1", level.hudController.totalEnemyKillCounterText.text);
 			var item = Object.FindObjectOfType<Item>();
 			Assert.InRange(item.itemID, ItemManager.GUNPOWDER_BLACK, ItemManager.GUNPOWDER_YELLOW);
-			Assert.Contains("ItemManager/Item(Clone) (56, -1) sprite=item_" + item.itemID, Game.screen());
+			Assert.Contains("ItemManager/Item(Clone) (" + (Levels.level0X + 56f) + ", -1) sprite=item_" + item.itemID, Game.screen());
 		}
 
 		[Fact]
 		public void touchingAnItemPutsItInTheInventory()
 		{
 			var inventory = start();
-			level.setItemInScenary(new Vector3(6f, -4f, 0f), "meldator");
+			level.setItemInScenary(new Vector3(startX + 6f, -4f, 0f), "meldator");
 			var item = Object.FindObjectOfType<Item>();
 			Game.run("20 Horizontal=1");
 			Assert.False(item.gameObject.activeSelf);
@@ -93,7 +94,7 @@ namespace MeldaTorTests
 		public void anItemNotTakenVanishesAfterSevenSeconds()
 		{
 			start();
-			level.setItemInScenary(new Vector3(10f, -4f, 0f), "horse");
+			level.setItemInScenary(new Vector3(startX + 10f, -4f, 0f), "horse");
 			var item = Object.FindObjectOfType<Item>();
 			Game.run("345");
 			Assert.True(item.gameObject.activeSelf);

@@ -14,6 +14,7 @@ namespace MeldaTorTests
 		static Level level { get { return Object.FindObjectOfType<Level>(); } }
 		static Player player { get { return GameObject.Find("Player").GetComponent<Player>(); } }
 		static Transform cameraAt { get { return GameObject.Find("Main Camera").transform; } }
+		const float X = Levels.level0X, start = Levels.level0Start;
 
 		static void load(string scene) { Game.setup(); Host.loadScene(scene); Game.run("1"); }
 
@@ -55,7 +56,7 @@ namespace MeldaTorTests
 		{
 			load("Level_0");
 			Game.run("150");
-			Assert.Contains("ExternalCall kongregate.stats.submit(KillStreak,0)", portal(() => player.hitByEnemy("meldator", 1, 1, 1)));
+			Assert.Contains("submit(KillStreak,0)", portal(() => player.hitByEnemy("meldator", 1, 1, 1)));
 			var end = portal(() => EnemiesManager.getInstance().launchBossKilledEvent());
 			Assert.Contains("submit(Time,3)", end);
 			Assert.Contains("submit(GameCompleted,1)", end);
@@ -109,8 +110,7 @@ namespace MeldaTorTests
 		public void killStreakResetsOnRebirthBestStreakStays()
 		{
 			load("Level_0");
-			Game.run("140 Horizontal=1");
-			Game.run("10");
+			Game.run("200 Horizontal=1");
 			foreach (var enemy in enemies()) enemy.kill();
 			Assert.Equal("(2)", level.hudController.enemyKillCounterText.text);
 			player.hitByEnemy("meldator", 1, 1, 1);
@@ -124,14 +124,13 @@ namespace MeldaTorTests
 		{
 			load("Level_0");
 			Game.run("100 Horizontal=1");
-			Assert.InRange(cameraAt.position.x, 25f, 30f);
-			Game.run("40 Horizontal=1");
-			Game.run("20");
-			Assert.Equal(40f, cameraAt.position.x);
+			Assert.InRange(cameraAt.position.x, start + 25f, start + 30f);
+			Game.run("90 Horizontal=1"); Game.run("20");
+			Assert.Equal(X + 40f, cameraAt.position.x);
 			for (var wave = 0; wave < 2; wave++, Game.run("100"))
 				foreach (var enemy in enemies()) enemy.kill();
 			Game.run("100 Horizontal=1");
-			Assert.True(cameraAt.position.x > 60f);
+			Assert.True(cameraAt.position.x > X + 60f);
 			Assert.Equal(cameraAt.position.x * 0.9f, GameObject.Find("Back3").transform.position.x, 3);
 			var x = cameraAt.position.x;
 			Game.run("50 Horizontal=-1");
@@ -171,7 +170,7 @@ namespace MeldaTorTests
 		public void enemyFloorTriggerDeathTriggerAndDeadShader()
 		{
 			load("Level_0");
-			Game.run("150 Horizontal=1");
+			Game.run("200 Horizontal=1");
 			var both = enemies();
 			Assert.True(both[0].GetComponent<EnemySensor>().enemyPerception.canMoveFront);
 			both[0].kill();
@@ -179,7 +178,7 @@ namespace MeldaTorTests
 			shader.beginDeadShader();
 			Game.run("20");
 			Assert.InRange(shader.GetComponent<Renderer>().material.color.r, 0.31f, 0.7f);
-			both[1].transform.position = new Vector3(0f, -20f, 0f);
+			both[1].transform.position = new Vector3(X, -20f, 0f);
 			until(() => !both[1].isLive, 200);
 		}
 	}

@@ -25,7 +25,7 @@ namespace MeldaTorTests
 			var player = start();
 			var defense = GameObject.Find("defense").GetComponent<BoxCollider2D>();
 			Game.run("10 Horizontal=1");
-			Assert.True(player.transform.position.x > 2f);
+			Assert.True(player.transform.position.x > Levels.level0Start + 2f);
 			Assert.Contains("player_walk", Host.takeSounds());
 			var screen = Game.screen();
 			Assert.Contains("Player/body/short/idle_side", screen);
@@ -58,7 +58,7 @@ namespace MeldaTorTests
 			Assert.Equal(-4f, player.transform.position.y, 1);
 
 			// A platform ahead (top at -0.75): jump on it running, then crouch and jump to drop through it.
-			Make.box(Make.obj("Platform", null, 7f, -1f, "Platform", 15), 8f, 0.5f);
+			Make.box(Make.obj("Platform", null, Levels.level0Start + 7f, -1f, "Platform", 15), 8f, 0.5f);
 			Game.run("2 Horizontal=1");
 			Game.run("1 Horizontal=1 Jump");
 			Game.run("60");

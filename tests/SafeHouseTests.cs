@@ -5,7 +5,7 @@ using Xunit;
 
 namespace MeldaTorTests
 {
-	// J16 the merchant and J17 the safe house of Level_0 (door at 15, inside at 447..465, merchant at 463).
+	// J16 the merchant and J17 the safe house of Level_0 (door 15 ahead of the start, inside at 447..465, merchant at 463).
 	public class SafeHouseTests
 	{
 		static Player player { get { return GameObject.Find("Player").GetComponent<Player>(); } }
@@ -47,9 +47,10 @@ namespace MeldaTorTests
 			Assert.Null(Camera.main);
 			Assert.Contains("safehouse_music", Host.takeSounds());
 			Assert.False(player.getInput());
+			Assert.Empty(WaveTests.enemies());
 			keys("10 Horizontal=-1", "5", "1 a", "150");
-			Assert.Equal(new Vector3(22f, -4f, 0f), player.transform.position);
-			Assert.Equal(22f, Camera.main.transform.position.x);
+			Assert.Equal(new Vector3(Levels.level0Start + 22f, -4f, 0f), player.transform.position);
+			Assert.Equal(Levels.level0Start + 22f, Camera.main.transform.position.x);
 			Assert.False(GameObject.Find("SafeHouse Camera").GetComponent<Camera>().enabled);
 			Assert.Contains("level1_music", Host.takeSounds());
 			Assert.True(player.getInput());

@@ -14,6 +14,7 @@ namespace MeldaTorTests
 	public class WaveTests
 	{
 		internal static GameObject player { get { return GameObject.Find("Player"); } }
+		internal const float X = Levels.level0X;
 
 		static Controller controller(int id)
 		{
@@ -53,7 +54,7 @@ namespace MeldaTorTests
 		[Fact]
 		public void levelStartFillsThePoolsAndRegistersSpotsAndControllersByTheirIds()
 		{
-			start("Level_0", 0f);
+			start("Level_0", Levels.level0Start);
 			var pool = GameObject.Find("Enemies Pool").transform;
 			foreach (var size in "MeldaTor:8 MeldaTor_Death:8 PiCho_Projectile:12 Tengu:4 Tengu_Death:4 Tengu_Projectile:8 Terracota:6 Nian:1".Split(' '))
 			{
@@ -61,14 +62,14 @@ namespace MeldaTorTests
 				Assert.Equal(int.Parse(size.Split(':')[1]), container.childCount);
 				Assert.False(container.GetChild(0).gameObject.activeSelf);
 			}
-			Assert.Equal(new Vector3(1345f, -3f, 0f), EnemiesManager.getInstance().enemySpots[9].position);
+			Assert.Equal(new Vector3(X + 1345f, -3f, 0f), EnemiesManager.getInstance().enemySpots[9].position);
 			Assert.Equal(State.WAITING_ACTIVATION, controller(4).spotControllerState);
 		}
 
 		[Fact]
 		public void playerDeathAndRebirthReachEveryEnemy()
 		{
-			start("Level_0", 38f);
+			start("Level_0", X + 38f);
 			until(() => enemies().Length == 2, "Horizontal=1");
 			player.GetComponent<Player>().hitByEnemy("ox", 0, 1, 1);
 			Assert.All(enemies(), e => Assert.False(e.GetComponent<EnemySensor>().enemyPerception.playerIsLive));
@@ -80,37 +81,37 @@ namespace MeldaTorTests
 		[Fact]
 		public void aFixedControllerPlaysItsWavesWhileTheCameraWaits()
 		{
-			start("Level_0", 0f);
+			start("Level_0", Levels.level0Start);
 			Assert.Equal(State.WAITING_ACTIVATION, controller(0).spotControllerState);
 			until(() => controller(0).spotControllerState == State.ACTIVE, "Horizontal=1");
-			Assert.Equal("meldator@25 meldator@56", names());
+			Assert.Equal("meldator@" + (X + 25f) + " meldator@" + (X + 56f), names());
 			Game.run("60 Horizontal=1");
-			Assert.Equal(40f, Camera.main.transform.position.x);
+			Assert.Equal(X + 40f, Camera.main.transform.position.x);
 			foreach (var enemy in enemies())
 				enemy.kill();
 			until(() => enemies().Length == 2);
-			Assert.Equal("ox@25 picho@56", names());
+			Assert.Equal("ox@" + (X + 25f) + " picho@" + (X + 56f), names());
 			foreach (var enemy in enemies())
 				enemy.kill();
 			Assert.Equal(State.FINALIZED, controller(0).spotControllerState);
 			Game.run("30 Horizontal=1");
-			Assert.True(Camera.main.transform.position.x > 40f);
+			Assert.True(Camera.main.transform.position.x > X + 40f);
 		}
 
 		// Controllers the player is past end at the start; in-camera ones end past their deactivation; traps start inside their radius.
 		[Fact]
 		public void startAndEndConditionsByControllerType()
 		{
-			start("Level_0", 90f);
+			start("Level_0", X + 90f);
 			Assert.Equal(State.FINALIZED, controller(0).spotControllerState);
 			until(() => controller(1).spotControllerState == State.ACTIVE, "Horizontal=1");
 			Assert.Single(enemies());
-			to(250f);
+			to(X + 250f);
 			Assert.Equal(State.FINALIZED, controller(1).spotControllerState);
 			Assert.Equal(State.WAITING_ACTIVATION, controller(2).spotControllerState);
-			to(257f);
+			to(X + 257f);
 			Assert.Equal(State.ACTIVE, controller(2).spotControllerState);
-			Assert.Equal("tengu@250 terracota@275", names(200f));
+			Assert.Equal("tengu@" + (X + 250f) + " terracota@" + (X + 275f), names(X + 200f));
 		}
 
 		static string names(float from = 0f)
