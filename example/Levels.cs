@@ -165,7 +165,7 @@ namespace MeldaTorHost
 		// The camera stops where each fixed wave controller waits for the player; their markers are seen only in the editor.
 		static void stations()
 		{
-			_camera.stationPosition = Object.FindObjectsOfType<EnemyWavesController>()
+			_camera.stationPosition = Host.objects.Select(go => go.GetComponent<EnemyWavesController>()).Where(w => w != null)
 				.Where(w => w.controllerType == EnemyWavesController.WaveControllerType.FIXED)
 				.Select(w => w.activationPosition).OrderBy(p => p).ToList();
 			var guides = Make.obj("Guides");

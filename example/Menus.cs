@@ -99,7 +99,7 @@ namespace MeldaTorHost
 				tutorial.AddComponent<HiddenTutorial>();
 			}
 			var creator = Make.obj("CreateSoundController");
-			creator.AddComponent<CreateSoundController>()._prefagSoundController = Resources.Load("SoundController") as GameObject;
+			creator.AddComponent<CreateSoundController>()._prefagSoundController = Resources.Load<GameObject>("SoundController");
 			creator.AddComponent<PauseSoundTestç>();
 		}
 

@@ -19,8 +19,8 @@ namespace MeldaTorTests
 		{
 			Game.setup();
 			Host.loadScene("Level_0");
-			foreach (var waves in GameObject.FindObjectsOfType<EnemyWavesController>())
-				waves.gameObject.SetActive(false);
+			foreach (var waves in Host.objects.Where(go => go.GetComponent<EnemyWavesController>() != null))
+				waves.SetActive(false);
 			Game.run("2");
 			_player = GameObject.Find("Player").GetComponent<Player>();
 			_player.transform.position = new Vector3(x, y, 0f);

@@ -37,7 +37,7 @@ namespace MeldaTorTests
 
 		static EnemyEntity[] enemies()
 		{
-			return Object.FindObjectsOfType<EnemyEntity>().Where(e => e.isLive).ToArray();
+			return Host.objects.Where(go => go.activeInHierarchy).Select(go => go.GetComponent<EnemyEntity>()).Where(e => e != null && e.isLive).ToArray();
 		}
 
 		[Fact]

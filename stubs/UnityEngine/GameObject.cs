@@ -82,12 +82,6 @@ namespace UnityEngine
 
 		public T GetComponentInParent<T>() { return _transform.GetComponentInParent<T>(); }
 
-		public void SendMessage(string methodName)
-		{
-			foreach (var c in _components.ToArray())
-				if (c is MonoBehaviour) Host.call((MonoBehaviour)c, methodName, null);
-		}
-
 		// The first active scene object with that name.
 		public static GameObject Find(string name)
 		{
@@ -102,7 +96,7 @@ namespace UnityEngine
 		internal GameObject _gameObject;
 		public GameObject gameObject { get { return _gameObject; } }
 		public Transform transform { get { return _gameObject._transform; } }
-		public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
+		public string tag { get { return _gameObject.tag; } }
 
 		public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
 
@@ -160,8 +154,6 @@ namespace UnityEngine
 		}
 
 		public void CancelInvoke() { Host._invokes.RemoveAll(i => ReferenceEquals(i.owner, this)); }
-		public void CancelInvoke(string methodName) { Host._invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method == methodName); }
-		public bool IsInvoking(string methodName) { return Host._invokes.Exists(i => ReferenceEquals(i.owner, this) && i.method == methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.startCoroutine(this, routine, null); }
 

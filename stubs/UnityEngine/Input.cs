@@ -6,7 +6,7 @@ using System.Linq;
 namespace UnityEngine
 {
 	// Only the keys the scripts name; the key name is the member's name in lower case.
-	public enum KeyCode { A, S, T, U, Return }
+	public enum KeyCode { A, S, T, U }
 
 	public enum ThreadPriority { Low = 0, Normal = 2 }
 
@@ -95,7 +95,5 @@ namespace UnityEngine
 				return null;
 			return prefab as T ?? prefab.GetComponent<T>();
 		}
-
-		public static Object Load(string path) { return Load<GameObject>(path); }
 	}
 }

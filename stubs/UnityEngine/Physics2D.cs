@@ -85,8 +85,6 @@ namespace UnityEngine
 	{
 		public Collider2D collider;
 		public float distance;
-		public Vector2 point;
-		public static implicit operator bool(RaycastHit2D hit) { return !(hit.collider is null); }
 	}
 
 	public static class Physics2D
@@ -126,7 +124,7 @@ namespace UnityEngine
 				if (near <= distance && near < best)
 				{
 					best = near;
-					hit = new RaycastHit2D { collider = c, distance = near, point = origin + d * near };
+					hit = new RaycastHit2D { collider = c, distance = near };
 				}
 			}
 			return hit;
