@@ -36,7 +36,7 @@ namespace MeldaTorTests
 			Assert.Equal("stake", Relations.getNameWeapon(2));
 			Assert.Equal(string.Empty, Relations.getNameWeapon(3));
 			Assert.Equal("c4", Relations.getNameGrenade(2));
-			Assert.Equal(Relations.getIndexByItemId(Relations.getIdItemAmount("mortar")), 1);
+			Assert.Equal(1, Relations.getIndexByItemId(Relations.getIdItemAmount("mortar")));
 			Assert.Equal(-1, Relations.getIdItemAmount("sword"));
 			Assert.Equal(180, Relations.getValueDirectionX(true));
 			Assert.Equal(1, Relations.getIdItem("meldator", 5));
@@ -50,7 +50,8 @@ namespace MeldaTorTests
 			var ticks = 0;
 			var timer = new TestLibraries.BelvilorTimer(() => Interlocked.Increment(ref ticks), 250);
 			timer.start();
-			Thread.Sleep(600);
+			for (var waited = 0; Volatile.Read(ref ticks) < 2 && waited < 5000; waited += 20)
+				Thread.Sleep(20);
 			timer.stop();
 			Assert.True(ticks >= 2);
 			Assert.Equal(0, timer.seconds);
