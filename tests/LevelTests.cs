@@ -18,13 +18,6 @@ namespace MeldaTorTests
 
 		static void load(string scene) { Game.setup(); Host.loadScene(scene); Game.run("1"); }
 
-		static void until(Func<bool> done, int frames = 1000)
-		{
-			Host.hold();
-			for (var i = 0; i < frames && !done(); i++) Host.step();
-			Assert.True(done());
-		}
-
 		// What act sends to the portal (Application.ExternalCall).
 		static string portal(Action act)
 		{
@@ -35,10 +28,7 @@ namespace MeldaTorTests
 			return output.ToString();
 		}
 
-		static EnemyEntity[] enemies()
-		{
-			return Host.objects.Where(go => go.activeInHierarchy).Select(go => go.GetComponent<EnemyEntity>()).Where(e => e != null && e.isLive).ToArray();
-		}
+		static EnemyEntity[] enemies() { return WaveTests.enemies().Where(e => e.isLive).ToArray(); }
 
 		[Fact]
 		public void levelStartsGameControllerPlayerAndMusic()
@@ -72,12 +62,12 @@ namespace MeldaTorTests
 			EnemiesManager.getInstance().launchBossKilledEvent();
 			Assert.False(player.getInput());
 			Assert.True(GameObject.Find("LevelAchievedScreen").activeSelf);
-			until(() => Host.sceneName == "Launch_Screen");
+			WaveTests.until(() => Host.sceneName == "Launch_Screen", frames: 1000);
 			load("Level_0");
 			level.gameOver();
 			Game.run("20");
 			Assert.True(GameObject.Find("GameOverScreen").transform.localPosition.y < 31f);
-			until(() => Host.sceneName == "Launch_Screen");
+			WaveTests.until(() => Host.sceneName == "Launch_Screen", frames: 1000);
 		}
 
 		[Fact]
@@ -114,7 +104,7 @@ namespace MeldaTorTests
 			foreach (var enemy in enemies()) enemy.kill();
 			Assert.Equal("(2)", level.hudController.enemyKillCounterText.text);
 			player.hitByEnemy("meldator", 1, 1, 1);
-			until(() => level.hudController.enemyKillNumber == 0);
+			WaveTests.until(() => level.hudController.enemyKillNumber == 0, frames: 1000);
 			Assert.Equal("2", level.hudController.totalEnemyKillCounterText.text);
 			Assert.Equal("2", level.streakController.textMesh.text);
 		}
@@ -179,7 +169,7 @@ namespace MeldaTorTests
 			Game.run("20");
 			Assert.InRange(shader.GetComponent<Renderer>().material.color.r, 0.31f, 0.7f);
 			both[1].transform.position = new Vector3(X, -20f, 0f);
-			until(() => !both[1].isLive, 200);
+			WaveTests.until(() => !both[1].isLive, frames: 200);
 		}
 	}
 }
