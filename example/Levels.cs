@@ -6,7 +6,7 @@ namespace MeldaTorHost
 {
 	// The level scenes "Level_0", "Survival_test" and "BossBattle_test": game controller, level, cameras with their
 	// fade screens and HUD, parallax, floors, platforms, limits, death trigger and (Level_0) the safe house with its merchant.
-	// Floors' top is at y = -6; the main camera looks at y = 0 (orthographic size 10, so x +/- 13.3).
+	// Floors' top is at y = -6, and they reach past where a shot fired inside the limits lands; the main camera looks at y = 0 (orthographic size 10, so x +/- 13.3).
 	public static class Levels
 	{
 		static Level _level;
@@ -26,7 +26,7 @@ namespace MeldaTorHost
 		static void level0()
 		{
 			level(level0Start, level0Start, level0X + 1336f, false, true);
-			floor(level0Start - 40f, level0X + 1400f, -7f);
+			floor(level0Start - 70f, level0X + 1420f, -7f);
 			platform(level0X + 60f, -1f, 10f);
 			platform(level0X + 200f, -1f, 10f);
 			platform(level0X + 700f, -1f, 10f);
@@ -39,7 +39,7 @@ namespace MeldaTorHost
 		static void survival()
 		{
 			level(0f, 0f, 0f, true, false);
-			floor(-40f, 40f, -7f);
+			floor(-70f, 70f, -7f);
 			platform(-9f, -1f, 8f);
 			platform(9f, -1f, 8f);
 			limits(-18f, 18f);
@@ -49,7 +49,7 @@ namespace MeldaTorHost
 		static void bossBattle()
 		{
 			level(120f, 120f, 141f, false, false);
-			floor(80f, 200f, -7f);
+			floor(60f, 220f, -7f);
 			limits(108f, 168f);
 			Waves.bossBattle();
 			stations();

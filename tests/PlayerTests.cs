@@ -166,6 +166,24 @@ namespace MeldaTorTests
 			Assert.Equal("1", level.hudController.totalEnemyKillCounterText.text);
 		}
 
+		// A pooled shot that fell from high up comes back at rest: fired again, it flies level into the enemy in front.
+		[Fact]
+		public void aShotThatFellFliesLevelWhenThePoolHandsItOutAgain()
+		{
+			var player = start();
+			player.transform.position = new Vector3(Levels.level0X + 5f, -4f, 0f);
+			Game.run("5 Vertical=1");
+			Game.run("3 Fire Vertical=1");
+			var shot = GameObject.Find("MisilShort(Clone)");
+			WaveTests.until(() => !shot.activeInHierarchy);
+			EnemiesManager.getInstance().setNewEnemy(EnemyType.MELDATOR, 1, "True");
+			Host.takeSounds();
+			Game.run("3 Fire");
+			Assert.True(shot.activeInHierarchy);
+			Game.run("12");
+			Assert.Contains("misilshort_enemy", Host.takeSounds());
+		}
+
 		[Fact]
 		public void hitTakesALifeAndThePlayerIsRebornSafe()
 		{

@@ -63,6 +63,7 @@ namespace UnityEngine
 			Input._axes.Clear();
 			Input._mouseDown = false;
 			Physics2D._contacts.Clear();
+			Physics2D._off.Clear();
 			Physics2D.gravity = new Vector2(0, -9.81f);
 			_click = _guiClick = _pendingScene = null;
 			_assetMode = _building = _inFrame = _loading = false;
@@ -292,8 +293,17 @@ namespace UnityEngine
 				stopCoroutines(b);
 		}
 
+		// A body or collider whose object is off is gone, as in Unity: the body comes back at rest, the collider's contacts begin anew.
 		static void syncObject(GameObject go)
 		{
+			foreach (var c in go.activeInHierarchy ? new List<Component>() : go._components)
+				if (c is Rigidbody2D)
+				{
+					((Rigidbody2D)c).velocity = Vector2.zero;
+					((Rigidbody2D)c).angularVelocity = 0f;
+				}
+				else if (c is Collider2D)
+					Physics2D._off.Add((Collider2D)c);
 			foreach (var c in go._components.ToArray())
 				if (c is MonoBehaviour) sync((MonoBehaviour)c);
 		}

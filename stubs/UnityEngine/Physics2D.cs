@@ -94,6 +94,8 @@ namespace UnityEngine
 
 		// Pairs of colliders touching at the last step, and whether the pair is a trigger one.
 		internal static Dictionary<(Collider2D, Collider2D), bool> _contacts = new Dictionary<(Collider2D, Collider2D), bool>();
+		// Colliders turned off since the last step: a pair they were in that touches again enters anew.
+		internal static HashSet<Collider2D> _off = new HashSet<Collider2D>();
 
 		static List<Collider2D> colliders()
 		{
@@ -176,8 +178,15 @@ namespace UnityEngine
 				for (int j = i + 1; j < all.Count; j++)
 					if (!ReferenceEquals(bodyOf[i], bodyOf[j]) && overlap(boxes[i].min, boxes[i].max, boxes[j].min, boxes[j].max))	// a body on one side at least, not the same one
 						now[(all[i], all[j])] = all[i].isTrigger || all[j].isTrigger;
+			var off = _off;
+			_off = new HashSet<Collider2D>();	// those the messages below turn off are seen at the next step
 			foreach (var pair in now)
-				send(pair.Key.Item1, pair.Key.Item2, pair.Value, _contacts.ContainsKey(pair.Key) ? "Stay2D" : "Enter2D");
+			{
+				bool was = _contacts.ContainsKey(pair.Key), again = was && (off.Contains(pair.Key.Item1) || off.Contains(pair.Key.Item2));
+				if (again)
+					send(pair.Key.Item1, pair.Key.Item2, pair.Value, "Exit2D");
+				send(pair.Key.Item1, pair.Key.Item2, pair.Value, was && !again ? "Stay2D" : "Enter2D");
+			}
 			foreach (var pair in _contacts)
 				if (!now.ContainsKey(pair.Key))
 					send(pair.Key.Item1, pair.Key.Item2, pair.Value, "Exit2D");
