@@ -296,14 +296,15 @@ namespace UnityEngine
 		// A body or collider whose object is off is gone, as in Unity: the body comes back at rest, the collider's contacts begin anew.
 		static void syncObject(GameObject go)
 		{
-			foreach (var c in go.activeInHierarchy ? new List<Component>() : go._components)
-				if (c is Rigidbody2D)
-				{
-					((Rigidbody2D)c).velocity = Vector2.zero;
-					((Rigidbody2D)c).angularVelocity = 0f;
-				}
-				else if (c is Collider2D)
-					Physics2D._off.Add((Collider2D)c);
+			if (!go.activeInHierarchy)
+				foreach (var c in go._components)
+					if (c is Rigidbody2D)
+					{
+						((Rigidbody2D)c).velocity = Vector2.zero;
+						((Rigidbody2D)c).angularVelocity = 0f;
+					}
+					else if (c is Collider2D)
+						Physics2D._off.Add((Collider2D)c);
 			foreach (var c in go._components.ToArray())
 				if (c is MonoBehaviour) sync((MonoBehaviour)c);
 		}
