@@ -96,6 +96,7 @@ namespace MeldaTorTests
 			Assert.Equal(30, _player.health);
 		}
 
+		// Both enemies' projectiles cross platforms and floors (their EnemyProjectileInfo): a ledge in the way stops neither.
 		[Theory]
 		[InlineData(EnemyType.HORSE, "Horse")]
 		[InlineData(EnemyType.XIAO, "Xiao")]
@@ -106,9 +107,44 @@ namespace MeldaTorTests
 			while (!shot.activeSelf)
 				Game.run("1");
 			Assert.Equal(enemy.transform.FindChild("ProjectileSpot").position, shot.transform.position);
+			Make.box(Make.obj("Ledge", null, shot.transform.position.x - 2f, shot.transform.position.y, "Platform", 15), 1f, 1f);
 			while (shot.activeSelf)
 				Game.run("1");
 			Assert.Equal(29, _player.health);
+		}
+
+		// A beam that crosses platforms stops at the floor under a ledge; one that crosses floors too keeps its full length (22.22); each plays and ends.
+		[Theory]
+		[InlineData(true, false, 9.8f)]
+		[InlineData(true, true, 22.22f)]
+		public void beamThatCrossesPlatformsOrFloorsPlaysAndEnds(bool platforms, bool floors, float length)
+		{
+			var tengu = spawn(EnemyType.TENGU, 3);
+			Make.box(Make.obj("Ledge", null, X + 116f, 0f, "Platform", 15), 4f, 0.5f);
+			var beam = tengu.GetComponent<BeamRangeAttackController>();
+			beam.initialize(tengu.enemyData, tengu.GetComponent<EnemySensor>().enemyPerception,
+				new EnemyBeamProjectileInfo("tengu", 0, EnemyBeamProjectileInfo.BeamDirection.VERTICAL, 3, 15, 1f, platforms, floors, 22.22f));
+			beam.shootProyectile();
+			var shot = GameObject.Find("Tengu_Projectile Container").transform.GetChild(0);
+			Assert.Equal(length / 22.22f, shot.localScale.y, 3);
+			Game.run("30");
+			Assert.False(shot.gameObject.activeSelf);
+		}
+
+		// EnemyMovementController.patrol walks at the enemy's displacement speed.
+		[Fact]
+		public void patrollingEnemyWalksForward()
+		{
+			Game.setup();
+			Host.loadScene("Level_0");
+			Game.run("2");
+			var go = EnemiesManager.getInstance().enemiesPoolManager.getEnemy(EnemyType.MELDATOR);
+			go.transform.position = new Vector3(X + 25f, -4f, 0f);
+			var walker = go.GetComponent<GroundEnemyMovementController>();
+			walker.initialize(go.GetComponent<EnemyEntity>().enemyData);
+			walker.patrol();
+			Game.run("10");
+			Assert.True(go.transform.position.x < X + 25f);
 		}
 
 		[Fact]

@@ -43,6 +43,7 @@ namespace LorriFen.MeldaTor {
             _enemyData = enemyData;
 
             _maxDisplacementSpeed    = _enemyData.displacementSpeed;
+            _maxWalkSpeed       = _enemyData.displacementSpeed;
             _acceleration       = _enemyData.displacementAcceleration;
         }
 

@@ -18,6 +18,11 @@ namespace LorriFen.MeldaTor
 				int axis = (int)_enemyData.directionX;
 				proyectile.GetComponent<EnemyBeamProjectile>().initialize( _projectileInfo, getFloorOrPlatformBelowDistance(), axis );
 			}
+			else
+			{
+				float distance = getFloorOrPlatformBelowDistance();
+				proyectile.GetComponent<EnemyBeamProjectile>().initialize( _projectileInfo, distance < 0 ? ( ( EnemyBeamProjectileInfo )_projectileInfo ).beamNormalizedLenght : distance, (int)_enemyData.directionX );
+			}
 		}
 	}
 }

@@ -46,6 +46,9 @@ namespace LorriFen.MeldaTor
 
 			//-------------------------------------------------
 
+			if ( ( collider.tag == "Platform" && _projectileInfo.canCrossPlatforms ) || ( collider.tag == "Floor" && _projectileInfo.canCrossFloor ) )
+				return;
+
 			CancelInvoke();
 			endTrajectory();
 		}

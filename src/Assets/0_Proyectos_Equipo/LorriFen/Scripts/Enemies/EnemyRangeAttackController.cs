@@ -53,7 +53,7 @@ namespace LorriFen.MeldaTor
 
 		protected float getFloorOrPlatformBelowDistance()
 		{
-			RaycastHit2D hit = Physics2D.Raycast( _projectileSpot.transform.position, -Vector2.up, Mathf.Infinity, _platformLayerMask | _floorLayerMask );
+			RaycastHit2D hit = Physics2D.Raycast( _projectileSpot.transform.position, -Vector2.up, Mathf.Infinity, ( _projectileInfo.canCrossPlatforms ? 0 : (int)_platformLayerMask ) | ( _projectileInfo.canCrossFloor ? 0 : (int)_floorLayerMask ) );
 			Debug.DrawLine( _projectileSpot.transform.position, _projectileSpot.transform.position + (-Vector3.up * 50), Color.green );
 
 			if ( hit.collider != null )
