@@ -127,8 +127,12 @@ namespace MeldaTorTests
 		}
 
 		// Survival_test's controller as an in-camera one playing 3 one-enemy waves; each kill starts the next wave.
+		// One that ends its playlist before the player reaches its deactivation position ends with no error logged.
 		static string play(Controller.PlaylistType type, int kills)
 		{
+			var errors = new System.IO.StringWriter();
+			var was = Console.Error;
+			Console.SetError(errors);
 			start("Survival_test", 0f, () =>
 			{
 				var c = controller(0);
@@ -145,6 +149,8 @@ namespace MeldaTorTests
 				enemies()[0].kill();
 			}
 			Game.run("60");
+			Console.SetError(was);
+			Assert.DoesNotContain("Exception", errors.ToString());
 			return seen + controller(0).spotControllerState + " " + enemies().Length;
 		}
 

@@ -151,6 +151,7 @@ namespace LorriFen.MeldaTor
                     break;
 
                 case EnemySpotControllerState.FINALIZED:
+                    StopCoroutine("checkLinearDeactivation");
                     _targetObject = null;
                     _enemiesManager.enemyDeathEvent -= checkEnemyKillHandlers;
                     if (controllerType == WaveControllerType.FIXED)
