@@ -14,7 +14,7 @@ namespace LorriFen.MeldaTor {
 		protected override void Awake() {
 			base.Awake();
 			Log.Dorrovex("<color=green>HorseAI Awake()</color>");
-			_enemyEntity = gameObject.GetComponent<PiChoEntity>();
+			_enemyEntity = gameObject.GetComponent<HorseEntity>();
 			hideFlags = HideFlags.NotEditable; // not editable in Unity Inspector.
 		}
 

@@ -13,7 +13,7 @@ namespace LorriFen.MeldaTor {
 		protected override void Awake() {
 			base.Awake();
 			Log.Dorrovex("<color=green>MeldaTorAI Awake()</color>");
-			_enemyEntity = gameObject.GetComponent<MeldaTorEntity>();
+			_enemyEntity = gameObject.GetComponent<OxEntity>();
 			hideFlags = HideFlags.NotEditable; // not editable in Unity Inspector.
 		}
 

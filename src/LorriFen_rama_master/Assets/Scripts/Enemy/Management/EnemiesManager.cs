@@ -154,7 +154,10 @@ namespace LorriFen.MeldaTor
             GameObject enemy = _enemiesPoolManager.getEnemy(type);
 
             if (enemy == null)
+            {
+                _enemiesInSceneCounter--;
                 return;
+            }
 
             enemy.transform.position = _enemySpots[spotId].transform.position;
 
@@ -246,6 +249,7 @@ namespace LorriFen.MeldaTor
                 entity.finalizeBehaviour();
             }
             _enemiesPoolManager.returnAllEnemiesToPool();
+            _enemiesInSceneCounter -= activeEnemies.Count;
             disablePreviousActivedEnemyDeaths();
         }
 
