@@ -16,6 +16,7 @@ namespace MeldaTorTests
 			Assert.Equal(AnaloguePack.BREAK_WALL, ComboNames.getComboName(breakWall, new List<string> { AnaloguePack.BREAK_WALL }));
 			Assert.Equal(ComboNames.NOT_FOUND, ComboNames.getComboName(breakWall, new List<string> { AnaloguePack.FATALITY_1 }));
 			Assert.Equal(ComboNames.NOT_FOUND, ComboNames.getComboName(new List<string> { "Up" }, new List<string> { AnaloguePack.BREAK_WALL }));
+			Assert.Equal(AnaloguePack.BREAK_WALL, ComboNames.getComboName(new List<string> { "Left", "Left", "Right" }, new List<string> { AnaloguePack.BREAK_WALL }));
 			Assert.Equal(5, AnaloguePack.getPackName(AnaloguePack.CIRCULAR).Count);
 			Assert.Null(AnaloguePack.getPackName("unknown"));
 		}
@@ -52,6 +53,11 @@ namespace MeldaTorTests
 			timer.start();
 			for (var waited = 0; Volatile.Read(ref ticks) < 2 && waited < 5000; waited += 20)
 				Thread.Sleep(20);
+			timer.pause();
+			Thread.Sleep(300);
+			var paused = Volatile.Read(ref ticks);
+			Thread.Sleep(600);
+			Assert.Equal(paused, Volatile.Read(ref ticks));
 			timer.stop();
 			Assert.True(ticks >= 2);
 			Assert.Equal(0, timer.seconds);

@@ -41,6 +41,7 @@ namespace TestLibraries
 
 		public void pause()
 		{
+			_timer.Change(Timeout.Infinite, Timeout.Infinite);
 			_seconds = 0;
 		}
 

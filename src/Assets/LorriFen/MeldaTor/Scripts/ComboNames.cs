@@ -72,7 +72,7 @@ namespace LorriFen.MeldaTor {
 					Debug.Log(string.Concat("<color=orange>ComboNames original: "+ originalList[i]+"</color>"));
 					Debug.Log(string.Concat("<color=orange>ComboNames registrdo: "+ listToCompare[i]+"</color>"));
 					Debug.Log("Index: "+ index);
-					index++;
+					index = index - i + 1;
 					try{
 						return checkDirections(listToCompare, originalList, index);
 					}catch (UnityException e) {
