@@ -155,6 +155,11 @@ namespace MeldaTorTests
 				Assert.False(obj("TutorialBox").activeSelf);
 				Assert.True(obj("ItemsGunPowder").activeSelf);
 			}
+			play("1 return", "1");
+			Host.takeSounds();
+			play("1 return", "1");
+			Assert.False(obj("TutorialBox").activeSelf);
+			Assert.DoesNotContain("pause", Host.takeSounds());
 		}
 
 		[Fact]

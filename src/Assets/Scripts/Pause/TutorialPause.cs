@@ -10,6 +10,11 @@ public class TutorialPause : MonoBehaviour
 		_isActive = true;
 	}
 
+	void OnEnable()
+	{
+		_isActive = true;
+	}
+
 	void OnDisable()
 	{
 		_isActive = false;
