@@ -12,11 +12,11 @@ public class HiddenTutorial : MonoBehaviour {
     {
         if (Time.timeScale == 0)
         {
-            this.gameObject.SetActive(false);
+            this.GetComponent<Renderer>().enabled = false;
         }
         else 
         {
-            this.gameObject.SetActive(true);
+            this.GetComponent<Renderer>().enabled = true;
         }
 	}
 }
