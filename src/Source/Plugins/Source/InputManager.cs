@@ -160,24 +160,28 @@ namespace LorriFen.MeldaTor {
 			{
 				executePressAction(listPressAction, JUMP);
 				removeTime(_listTimePressed, JUMP);
+				addTime(_listTimePressed, JUMP);
 			}
 
 			if(Input.GetButtonDown(FIRE))
 			{
-				executePressAction(_listPressAction, FIRE);
+				executePressAction(listPressAction, FIRE);
 				removeTime(_listTimePressed, FIRE);
+				addTime(_listTimePressed, FIRE);
 			}
 
 			if(Input.GetButtonDown(CHANGE_GRENADE))
 			{
-				executePressAction(_listPressAction, CHANGE_GRENADE);
+				executePressAction(listPressAction, CHANGE_GRENADE);
 				removeTime(_listTimePressed, CHANGE_GRENADE);
+				addTime(_listTimePressed, CHANGE_GRENADE);
 			}
 
 			if(Input.GetButtonDown(PUT_GRENADE))
 			{
-				executePressAction(_listPressAction, PUT_GRENADE);
+				executePressAction(listPressAction, PUT_GRENADE);
 				removeTime(_listTimePressed, PUT_GRENADE);
+				addTime(_listTimePressed, PUT_GRENADE);
 			}
 
 			if(Input.GetButton(FIRE))
