@@ -34,7 +34,6 @@ public class AnimationLoadingScreen : MonoBehaviour {
 		anim.gotoAndStop (num);
 		yield return new WaitForSeconds(0.5f);
 		print ("va a salir de fade");
-		callStart ();
 		
 	
 	}
