@@ -34,7 +34,7 @@ namespace LorriFen.MeldaTor
 
 		void OnTriggerEnter2D(Collider2D collider)
 		{
-			if (collider.transform.parent.tag == "Player")
+			if (collider.transform.parent != null && collider.transform.parent.tag == "Player")
 			{
 				_safeHouseDoorActivated = true;
 				StopCoroutine("hideMessage");
@@ -44,7 +44,7 @@ namespace LorriFen.MeldaTor
 
 		void OnTriggerExit2D(Collider2D collider)
 		{
-			if (collider.transform.parent.tag == "Player")
+			if (collider.transform.parent != null && collider.transform.parent.tag == "Player")
 			{
 				_safeHouseDoorActivated = false;
 				StopCoroutine("showMessage");

@@ -25,7 +25,7 @@ public class Merchant : MonoBehaviour {
     void OnTriggerEnter2D(Collider2D col)
     {
 
-        if (col.transform.parent.tag == "Player")
+        if (col.transform.parent != null && col.transform.parent.tag == "Player")
         {
             playerInMerchant = true;
             if (!_menu.getShowMenuMerchant())
@@ -44,7 +44,7 @@ public class Merchant : MonoBehaviour {
     void OnTriggerExit2D(Collider2D col)
     {
 
-        if (col.transform.parent.tag == "Player")
+        if (col.transform.parent != null && col.transform.parent.tag == "Player")
         {
             playerInMerchant = false;
             StopCoroutine("showMessage");
