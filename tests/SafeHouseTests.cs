@@ -54,6 +54,8 @@ namespace MeldaTorTests
 			Assert.False(GameObject.Find("SafeHouse Camera").GetComponent<Camera>().enabled);
 			Assert.Contains("level1_music", Host.takeSounds());
 			Assert.True(player.getInput());
+			keys("20 Horizontal=-1", "20", "1 a", "120");
+			Assert.Equal(new Vector3(452f, 61f, 0f), player.transform.position);
 		}
 
 		[Fact]

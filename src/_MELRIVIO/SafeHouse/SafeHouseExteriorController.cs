@@ -107,6 +107,7 @@ namespace LorriFen.MeldaTor
 			_player.transform.position = playerInsidePosition;
 			_player.activeInput(false);
 			_playerInDoor = false;
+			_safeHouseActivated = false;
 		}
 	}
 }
