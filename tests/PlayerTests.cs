@@ -99,8 +99,14 @@ namespace MeldaTorTests
 			Game.run("1 Fire");
 			Game.run("10");
 			Assert.Contains("ParentCirclePool/ParentMisil3/MisilStake(Clone)", Game.screen());
+			var stake = GameObject.Find("MisilStake(Clone)").transform;
+			var flown = stake.localPosition;
 			Game.run("300");
 			Assert.DoesNotContain("MisilStake(Clone)", Game.screen());
+			// Fired again, the pooled stake flies its curve anew from where it is shot.
+			Game.run("1 Fire");
+			Game.run("10");
+			Assert.True(Vector3.Distance(stake.localPosition, flown) < 0.01f);
 		}
 
 		[Fact]
@@ -156,6 +162,35 @@ namespace MeldaTorTests
 			Game.run("1");
 			Game.run("1 PutGrenade");
 			Assert.Equal("hud_mortar", hud.spriteRenderer.sprite.name);
+			// Grenade cycles mortar, c4, then past the empty volcano back to mortar.
+			Game.run("1 Grenade");
+			Game.run("1");
+			Game.run("1 Grenade");
+			Assert.Equal("hud_mortar", hud.spriteRenderer.sprite.name);
+		}
+
+		// Burst pools as set in the inspector: grenade particles with their own trail and lifetime, a particle
+		// without a body, and bursts larger than a pool (50) hand out what is free.
+		[Fact]
+		public void particlePoolsFollowTheirSettingsAndHandOutWhatIsFree()
+		{
+			start();
+			var scene = GameObject.Find("ParticleManager").GetComponent<ParticleManager>();
+			var holder = Make.obj("OtherParticles");
+			holder.SetActive(false);
+			var particles = holder.AddComponent<ParticleManager>();
+			particles.prefabParticle = scene.prefabParticle;
+			particles.prefabParticleVolcano = scene.prefabParticleVolcano;
+			particles.prefaParticleGranade = Host.prefab("Prefabs/Particles/Bare", () => Make.obj("Bare"));
+			particles.useTrailGranade = true;
+			particles.lifeTimeParticleGranade = 1f;
+			holder.SetActive(true);
+			var particle = particles.ActivePoolParticleGranade(0f, 0f);
+			Assert.NotNull(particle.GetComponent<TrailRenderer>());
+			Game.run("60");
+			Assert.False(particle.activeSelf);
+			particles.particleGroup(60, 0, 360, 5f, new Vector3(0f, 50f, 0f), true);
+			particles.particleGroupGranade(60, 0, 360, 5f, new Vector3(0f, 50f, 0f), true);
 		}
 
 		[Fact]

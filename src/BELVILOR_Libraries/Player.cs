@@ -236,12 +236,12 @@ namespace LorriFen.MeldaTor
 		{
 			_counterGrenade++;
 			if (_counterGrenade > 2) _counterGrenade = 0;
-			if (!currentItemHasAmount(false) && _currentGrenade != "mortar")
+			_currentGrenade = Relations.getNameGrenade(_counterGrenade);
+			if (!currentItemHasAmount(true) && _currentGrenade != "mortar")
 			{
 				changeGrenadePressed();
 				return;
 			}
-			_currentGrenade = Relations.getNameGrenade(_counterGrenade);
 			_level.updateMiniHudGrenade(_counterGrenade, getStackItem(true).ToString());
 		}
 

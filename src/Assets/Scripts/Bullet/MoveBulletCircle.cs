@@ -41,6 +41,8 @@ namespace LorriFen.MeldaTor
         {
             _radioX = _setRadioX;
             _radioY = _setRadioY;
+            _angle = 0;
+            transform.localRotation = Quaternion.identity;
 
             if (transform.parent)
             {

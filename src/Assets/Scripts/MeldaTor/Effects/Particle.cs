@@ -37,7 +37,7 @@ public class Particle : MonoBehaviour {
 	
 	void OnEnable () {
 
-        gameObject.GetComponent<Rigidbody2D>().gravityScale = force / 3;
+        if (gameObject.GetComponent<Rigidbody2D>()) gameObject.GetComponent<Rigidbody2D>().gravityScale = force / 3;
 		this.transform.localScale = _startSize;
 		_trail = gameObject.GetComponent<TrailRenderer> ();
 		this.transform.rotation = Quaternion.identity;

@@ -25,7 +25,7 @@ namespace LorriFen.MeldaTor
 		private GameObject _parentPoolGranade;
 		public GameObject prefaParticleGranade;
 
-		public float lifeTimeParticleGranade;
+		public float lifeTimeParticleGranade = 4.0f;
 		public bool useTrailGranade;
 
 		void Awake () {
@@ -37,10 +37,10 @@ namespace LorriFen.MeldaTor
 		_parentPoolGranade = new GameObject("ParticleGranadePool");
 		for(int i = 0; i < _particlePoolGranade.Length; i++)
 		{
-			if (prefabParticle.GetComponent<TrailRenderer> () == null) 
+			if (prefaParticleGranade.GetComponent<TrailRenderer> () == null) 
 			{
 				
-				if(useTrail)
+				if(useTrailGranade)
 				{
 					prefaParticleGranade.AddComponent<TrailRenderer>();
 				}
@@ -55,7 +55,7 @@ namespace LorriFen.MeldaTor
 			_particlePoolGranade[i].transform.parent = _parentPoolGranade.transform;
 			Particle particlesParameter = _particlePoolGranade[i].AddComponent<Particle>();
 			_particlePoolGranade[i].GetComponent<Particle>().initSize(particleScale);
-			particlesParameter.lifeTime = lifeTime;
+			particlesParameter.lifeTime = lifeTimeParticleGranade;
 			_particlePoolGranade[i].SetActive(false);
 		}
 		
@@ -164,7 +164,7 @@ namespace LorriFen.MeldaTor
 			float angle = UnityEngine.Random.Range (angleMin, angleMax) - 90;
 			
 			GameObject particleItem =  ActivePoolParticleExplosion(angle,force);
-			
+			if (particleItem == null) return;
 			particleItem.transform.position = globalPosition;
 			
 		}
@@ -178,7 +178,7 @@ namespace LorriFen.MeldaTor
 			
 			
 			GameObject particleItem =  ActivePoolParticleGranade(angle,force);
-
+			if (particleItem == null) return;
 			particleItem.transform.position = globalPosition;
 			
 		}

@@ -90,6 +90,7 @@ namespace LorriFen.MeldaTor {
 					//spawn particles
 					float angle = Random.Range (80f, 100f) - 90;
 					GameObject particle = _particleManager.ActivePoolParticleVolcano (angle, _particleForce);
+					if (particle == null) return;
 					particle.transform.position = new Vector3 (transform.position.x, transform.position.y + 0.8f, transform.position.z);
 
 					_lastParticle = Time.time;						
