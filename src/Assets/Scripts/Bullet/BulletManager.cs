@@ -64,7 +64,7 @@ namespace LorriFen.MeldaTor
                 case "mortar":
                     return _grenade[0].GetComponent<MoveGrenade>().latencyGranade;
                 default:
-                    return _latencyEmitter;
+                    return _latency;
             }
         }
 

@@ -21,7 +21,7 @@ namespace LorriFen.MeldaTor
 
             if (Time.time > _lastLatency + _latency)
             {
-                _bulletManager.putGrenade(gameObject.transform.position, angle, type, callback);
+                _bulletManager.putGrenade(posTemp, angle, type, callback);
                 _lastLatency = Time.time;
                 callback();
             }

@@ -57,7 +57,7 @@ namespace LorriFen.MeldaTor {
 			_blastGranade = transform.GetChild (0).gameObject;
 			gameObject.GetComponent<SpriteRenderer> ().enabled = true;
 			gameObject.GetComponent<CircleCollider2D> ().enabled = true;
-			gameObject.GetComponent<Rigidbody2D> ().gravityScale = 1.0f;
+			gameObject.GetComponent<Rigidbody2D> ().gravityScale = grenadeForce / 10.0f;
 
 			_explode = _blastGranade.GetComponent<GAF.Core.GAFMovieClip> ();
 			_explode.stop ();
