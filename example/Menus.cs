@@ -100,7 +100,7 @@ namespace MeldaTorHost
 			}
 			var creator = Make.obj("CreateSoundController");
 			creator.AddComponent<CreateSoundController>()._prefagSoundController = Resources.Load<GameObject>("SoundController");
-			creator.AddComponent<PauseSoundTestç>();
+			creator.AddComponent<PauseSoundTest>();
 		}
 
 		static GameObject option(GameObject parent, string name, float x, float y, string text)

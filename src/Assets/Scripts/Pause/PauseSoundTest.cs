@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class PauseSoundTestç : MonoBehaviour {
+public class PauseSoundTest : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () 
