@@ -57,7 +57,7 @@ namespace LorriFen.MeldaTor
 		public bool isRun { get { return Mathf.Abs(_inputX) == 1; } }
 		public bool isIdle { get { return _inputX == 0; } }
 		public int health { get { return _health; } }
-		public bool isRight { get { return _isLeft; } }
+		public bool isLeft { get { return _isLeft; } }
 		public bool isJump { get { return _isJump; } }
 		public bool isDown { get { return _isDown; } }
 

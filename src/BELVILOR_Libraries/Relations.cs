@@ -26,9 +26,9 @@ namespace LorriFen.MeldaTor
 			}
 		}
 
-		public static int getValueDirectionX(bool isRight)
+		public static int getValueDirectionX(bool isLeft)
 		{
-			return isRight ? 180 : 0;
+			return isLeft ? 180 : 0;
 		}
 
 		public static string getNameWeapon(int counter)

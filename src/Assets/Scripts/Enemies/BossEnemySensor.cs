@@ -127,14 +127,14 @@ namespace LorriFen.MeldaTor
 		//----------------------------------------------------------------------
 		public bool isPlayerApproaching()
 		{
-			return (_player.isRun && (_player.isRight == (_enemyPerception.distanceToPlayer.x > 0.0f)));
+			return (_player.isRun && (_player.isLeft == (_enemyPerception.distanceToPlayer.x > 0.0f)));
 		}
 
 
 		//----------------------------------------------------------------------
 		public bool isPlayerDistancing()
 		{
-			return (_player.isRun && (_player.isRight == (_enemyPerception.distanceToPlayer.x < 0.0f)));
+			return (_player.isRun && (_player.isLeft == (_enemyPerception.distanceToPlayer.x < 0.0f)));
 		}
 
 

@@ -134,12 +134,12 @@ namespace LorriFen.MeldaTor
 
 		public bool isPlayerApproaching()
 		{
-			return (_player.isRun && (_player.isRight == _enemyPerception.distanceToPlayer.x > 0));
+			return (_player.isRun && (_player.isLeft == _enemyPerception.distanceToPlayer.x > 0));
 		}
 
 		public bool isPlayerDistancing()
 		{
-			return (_player.isRun && (_player.isRight == _enemyPerception.distanceToPlayer.x < 0));
+			return (_player.isRun && (_player.isLeft == _enemyPerception.distanceToPlayer.x < 0));
 		}
 
 		public bool isPlayerRunning()
