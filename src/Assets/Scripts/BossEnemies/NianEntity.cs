@@ -45,50 +45,50 @@ namespace LorriFen.MeldaTor
 			
 			int index = 0;
 			EnemyData.AttackType attackType = EnemyData.AttackType.MELEE;
-			float attackPower = 0.0f;
+			float attackRange = 0.0f;
 			uint attackStartFrame = 40;
 			uint attackEndFrame = 0;
 			System.Func<bool> attackTrigger = () => {return _enemySensor.isAttack1TriggerActive()? true : _enemySensor.isAttack4TriggerActive();};
-			float attackRestTime = 100.0f;
-			float attackWaitingTime = 1.0f;
-			aAttackInfo[index] = new EnemyData.AttackInfo(index, attackType, attackPower, attackStartFrame, attackEndFrame, attackTrigger, attackRestTime, attackWaitingTime);
+			float attackPower = 100.0f;
+			float attackRestTime = 1.0f;
+			aAttackInfo[index] = new EnemyData.AttackInfo(index, attackType, attackRange, attackStartFrame, attackEndFrame, attackTrigger, attackPower, attackRestTime);
 			
 			index = 1;
 			attackType = EnemyData.AttackType.MELEE;
-			attackPower = 11.0f;
+			attackRange = 11.0f;
 			attackStartFrame = 41;
 			System.Func<bool> attack2Delegate = _enemySensor.isAttack2TriggerActive;
-			attackRestTime = 100.0f;
-			attackWaitingTime = 1.0f;
-			aAttackInfo[index] = new EnemyData.AttackInfo(index, attackType, attackPower, attackStartFrame, attackEndFrame, attack2Delegate, attackRestTime, attackWaitingTime);
+			attackPower = 100.0f;
+			attackRestTime = 1.0f;
+			aAttackInfo[index] = new EnemyData.AttackInfo(index, attackType, attackRange, attackStartFrame, attackEndFrame, attack2Delegate, attackPower, attackRestTime);
 			
 			index = 2;
 			attackType = EnemyData.AttackType.MELEE;
-			attackPower = 11.0f;
+			attackRange = 11.0f;
 			attackStartFrame = 41;
 			System.Func<bool> attack3Delegate = _enemySensor.isAttack3TriggerActive;
-			attackRestTime = 100.0f;
-			attackWaitingTime = 1.0f;
-			aAttackInfo[index] = new EnemyData.AttackInfo(index, attackType, attackPower, attackStartFrame, attackEndFrame, attack3Delegate, attackRestTime, attackWaitingTime);
+			attackPower = 100.0f;
+			attackRestTime = 1.0f;
+			aAttackInfo[index] = new EnemyData.AttackInfo(index, attackType, attackRange, attackStartFrame, attackEndFrame, attack3Delegate, attackPower, attackRestTime);
 			
 			index = 3;
 			attackType = EnemyData.AttackType.MELEE;
-			attackPower = 11.0f;
+			attackRange = 11.0f;
 			attackStartFrame = 41;
 			System.Func<bool> attack4Delegate = _enemySensor.isAttack4TriggerActive;
-			attackRestTime = 100.0f;
-			attackWaitingTime = 1.0f;
-			aAttackInfo[index] = new EnemyData.AttackInfo(index, attackType, attackPower, attackStartFrame, attackEndFrame, attack4Delegate, attackRestTime, attackWaitingTime);
+			attackPower = 100.0f;
+			attackRestTime = 1.0f;
+			aAttackInfo[index] = new EnemyData.AttackInfo(index, attackType, attackRange, attackStartFrame, attackEndFrame, attack4Delegate, attackPower, attackRestTime);
 
 			index = 4;
 			attackType = EnemyData.AttackType.PERSISTENT;
-			attackPower = 11.0f;
+			attackRange = 11.0f;
 			attackStartFrame = 141;
 			attackEndFrame = 175;
 			System.Func<bool> attack5Delegate = _enemySensor.isAttack5TriggerActive;
-			attackRestTime = 100.0f;
-			attackWaitingTime = 2.0f;
-			aAttackInfo[index] = new EnemyData.AttackInfo(index, attackType, attackPower, attackStartFrame, attackEndFrame, attack5Delegate, attackRestTime, attackWaitingTime);
+			attackPower = 100.0f;
+			attackRestTime = 2.0f;
+			aAttackInfo[index] = new EnemyData.AttackInfo(index, attackType, attackRange, attackStartFrame, attackEndFrame, attack5Delegate, attackPower, attackRestTime);
 			
 			_enemyData = new BossEnemyData(-1, BossEnemyType.NIAN, aName, aInitialLive, EnemyData.Directions.LEFT, aAttackInfo);
 		}

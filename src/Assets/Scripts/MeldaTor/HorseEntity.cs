@@ -33,16 +33,14 @@ namespace LorriFen.MeldaTor {
 			string code = "horse";
 			// [vida]
 			float hitPoints = 1000f;
-			// [velocidad]
-			float speed = 5f;
 			// [movilidad horizontal]
-			float airSpeed = 15f;
-			// [velocidad de salto]
-			float jumpForce = 20f;
-			// [agilidad]
-			float agility = 15f;
-			// [coordinador de velocidades de animaciones]
-			float animationSpeedRelation = 13f; // coordina la velocidad de las animaciones con la del movimiento.
+			float displacementSpeed = 15f;
+			// [aceleración]
+			float displacementAcceleration = 20f;
+			// [distancia de agresión]
+			float distanceToAggression = 15f;
+			// [distancia de revisión de plataformas]
+			float checkPlatformDistance = 13f;
 
 			// [ataques tipos de ataque (EnemyData.AttackType)]
 			EnemyData.AttackInfo[] attacksInfo = new EnemyData.AttackInfo[2];
@@ -50,33 +48,33 @@ namespace LorriFen.MeldaTor {
 			int attackIndex = 0;
 			EnemyData.AttackType type = EnemyData.AttackType.RANGE;
 			float range = 15f; // boxing sight
-			uint hits = 20;
-			uint probability = 0;
-			Func<bool> triggeringFuncBis = null;
-			float rateOfTurn = 0f;
-			float attackJaugeMaxTime = 2f;
-			attacksInfo[attackIndex] = new EnemyData.AttackInfo(attackIndex, type, range, hits, probability, triggeringFuncBis, rateOfTurn, attackJaugeMaxTime);
+			uint attackStartFrame = 20;
+			uint attackEndFrame = 0;
+			Func<bool> damageTrigger = null;
+			float attackPower = 0f;
+			float attackRestTime = 2f;
+			attacksInfo[attackIndex] = new EnemyData.AttackInfo(attackIndex, type, range, attackStartFrame, attackEndFrame, damageTrigger, attackPower, attackRestTime);
 
-			Vector2 thrust = new Vector2(25f, 5f);
-			float projectileRateOfTurn = 101f;
-			bool isMovingTarget = true;
-			bool shelterIfMiss = true;
-			_projectileInfo = new EnemyBallisticProjectileInfo(code, attackIndex, thrust, projectileRateOfTurn, isMovingTarget, shelterIfMiss, 2f);
+			Vector2 initialVelocity = new Vector2(25f, 5f);
+			float projectileDamage = 101f;
+			bool canCrossPlatforms = true;
+			bool canCrossFloor = true;
+			_projectileInfo = new EnemyBallisticProjectileInfo(code, attackIndex, initialVelocity, projectileDamage, canCrossPlatforms, canCrossFloor, 2f);
 
 			// attack 2
 			attackIndex = 1;
 			type = EnemyData.AttackType.MELEE;
 			range = 0;
-			hits = 20;
-			probability = 0;
-			triggeringFuncBis = new Func<bool>(_enemySensor.isAttack2TriggerActive);
-			rateOfTurn = 101f;
-			attackJaugeMaxTime = 1.5f;
-			attacksInfo[attackIndex] = new EnemyData.AttackInfo(attackIndex, type, range, hits, probability, triggeringFuncBis, rateOfTurn, attackJaugeMaxTime);
+			attackStartFrame = 20;
+			attackEndFrame = 0;
+			damageTrigger = new Func<bool>(_enemySensor.isAttack2TriggerActive);
+			attackPower = 101f;
+			attackRestTime = 1.5f;
+			attacksInfo[attackIndex] = new EnemyData.AttackInfo(attackIndex, type, range, attackStartFrame, attackEndFrame, damageTrigger, attackPower, attackRestTime);
 
 			// inicializa lo que son datos propios de MeldaTorData
 			_enemyData = new NormalEnemyData(
-				-1, EnemyType.HORSE, code, hitPoints, airSpeed, jumpForce, EnemyData.Directions.LEFT, agility, animationSpeedRelation, 
+				-1, EnemyType.HORSE, code, hitPoints, displacementSpeed, displacementAcceleration, EnemyData.Directions.LEFT, distanceToAggression, checkPlatformDistance, 
 				attacksInfo, EnemyAttitude.AGGRESIVE, 
 				EnemyPassiveStates.NONE, EnemyAggresiveStates.APPEAR, false
 			); // empieza matando de una.

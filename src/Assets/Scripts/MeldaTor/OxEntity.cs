@@ -32,13 +32,13 @@ namespace LorriFen.MeldaTor {
 			// [vida]
 			float hitPoints = 1000f;
 			// [velocidad]
-			float speed = 15f;
-			// [movilidad horizontal]
-			float airSpeed = 20f;
-			// [agilidad]
-			float agility = 15f;
-			// [coordinador de velocidades de animaciones]
-			float animationSpeedRelation = 13f; // coordina la velocidad de las animaciones con la del movimiento.
+			float displacementSpeed = 15f;
+			// [aceleración]
+			float displacementAcceleration = 20f;
+			// [distancia de agresión]
+			float distanceToAggression = 15f;
+			// [distancia de revisión de plataformas]
+			float checkPlatformDistance = 13f;
 			
 			// [ataques tipos de ataque (EnemyData.AttackType)]
 			EnemyData.AttackInfo[] attacksInfo = new EnemyData.AttackInfo[2];
@@ -46,27 +46,27 @@ namespace LorriFen.MeldaTor {
 			int attackIndex = 0;
 			EnemyData.AttackType type = EnemyData.AttackType.MELEE;
 			float range = 0; // charge distance
-			uint hits = 20;
-			uint probability = 0;
-			Func<bool> triggeringFuncBis = new Func<bool>(_enemySensor.isAttack1TriggerActive);
-			float rateOfTurn = 101f;
-			float attackJaugeMaxTime = 1.5f;
-			attacksInfo[attackIndex] = new EnemyData.AttackInfo(attackIndex, type, range, hits, probability, triggeringFuncBis, rateOfTurn, attackJaugeMaxTime);
+			uint attackStartFrame = 20;
+			uint attackEndFrame = 0;
+			Func<bool> damageTrigger = new Func<bool>(_enemySensor.isAttack1TriggerActive);
+			float attackPower = 101f;
+			float attackRestTime = 1.5f;
+			attacksInfo[attackIndex] = new EnemyData.AttackInfo(attackIndex, type, range, attackStartFrame, attackEndFrame, damageTrigger, attackPower, attackRestTime);
 
 			// attack 2
 			attackIndex = 1;
 			type = EnemyData.AttackType.MELEE;
 			range = 11; // boxing sight
-			hits = 17;
-			probability = 0;
-			triggeringFuncBis = new Func<bool>(_enemySensor.isAttack2TriggerActive);
-			rateOfTurn = 101f;
-			attackJaugeMaxTime = 1.5f;
-			attacksInfo[attackIndex] = new EnemyData.AttackInfo(attackIndex, type, range, hits, probability, triggeringFuncBis, rateOfTurn, attackJaugeMaxTime);
+			attackStartFrame = 17;
+			attackEndFrame = 0;
+			damageTrigger = new Func<bool>(_enemySensor.isAttack2TriggerActive);
+			attackPower = 101f;
+			attackRestTime = 1.5f;
+			attacksInfo[attackIndex] = new EnemyData.AttackInfo(attackIndex, type, range, attackStartFrame, attackEndFrame, damageTrigger, attackPower, attackRestTime);
 
 			// inicializa lo que son datos propios de MeldaTorData
 			_enemyData = new NormalEnemyData(
-				-1, EnemyType.OX, code, hitPoints, speed, airSpeed, EnemyData.Directions.LEFT, agility, animationSpeedRelation, 
+				-1, EnemyType.OX, code, hitPoints, displacementSpeed, displacementAcceleration, EnemyData.Directions.LEFT, distanceToAggression, checkPlatformDistance, 
 				attacksInfo,
 				EnemyAttitude.AGGRESIVE, 
 				EnemyPassiveStates.NONE, EnemyAggresiveStates.APPEAR, false

@@ -41,35 +41,34 @@ namespace LorriFen.MeldaTor
         {
             string name = "tengu";
             float health = 400;
-            float scale = 2f;
-            float velocity = 10f;
-            float distView = 20f;            
-            float velocityAttack = 30f;
-            float velocityAttackRun = 20f;
+            float displacementSpeed = 10f;
+            float displacementAcceleration = 20f;            
+            float distanceToAggression = 30f;
+            float checkPlatformDistance = 20f;
 
             EnemyData.AttackInfo[] attacks = new EnemyData.AttackInfo[1];
 
             //attack normal
             int attackIndex = 0;
             EnemyData.AttackType attackType = EnemyData.AttackType.RANGE;
-            float attackPower = 15f;
+            float attackRange = 15f;
             uint attackStartFrame = 30;
             uint attackEndFrame = 0;
             Func<bool> trigger = null;
-            float attackRange = 0f;
-            float invincibleTime = 2f;
-            attacks[attackIndex] = new EnemyData.AttackInfo(attackIndex, attackType, attackPower, attackStartFrame, attackEndFrame, trigger, attackRange, invincibleTime);
+            float attackPower = 0f;
+            float attackRestTime = 2f;
+            attacks[attackIndex] = new EnemyData.AttackInfo(attackIndex, attackType, attackRange, attackStartFrame, attackEndFrame, trigger, attackPower, attackRestTime);
             
             _enemyData = new NormalEnemyData(
                 -1,
                 EnemyType.TENGU,
                 name,
                 health,
-                velocity,
-                distView,
+                displacementSpeed,
+                displacementAcceleration,
                 EnemyData.Directions.LEFT,
-                velocityAttack,
-                velocityAttackRun,
+                distanceToAggression,
+                checkPlatformDistance,
                 attacks,
                 EnemyAttitude.AGGRESIVE,
                 EnemyPassiveStates.NONE,
@@ -78,13 +77,13 @@ namespace LorriFen.MeldaTor
 
 
             //beam attack
-            uint initialSize = 3;
-            uint maxSize = 15;
-            float bulletForce = 101f;
-            bool movingEnduring = false;
-            bool movingStoppable = false;
-            float inRythmTimeScale = 22.22f;
-            _projectileInfo = new EnemyBeamProjectileInfo(name, attackIndex, EnemyBeamProjectileInfo.BeamDirection.VERTICAL, initialSize, maxSize, bulletForce, movingEnduring, movingStoppable, inRythmTimeScale);
+            uint frameStartDamage = 3;
+            uint frameEndDamage = 15;
+            float projectileDamage = 101f;
+            bool canCrossPlatforms = false;
+            bool canCrossFloor = false;
+            float beamNormalizedLength = 22.22f;
+            _projectileInfo = new EnemyBeamProjectileInfo(name, attackIndex, EnemyBeamProjectileInfo.BeamDirection.VERTICAL, frameStartDamage, frameEndDamage, projectileDamage, canCrossPlatforms, canCrossFloor, beamNormalizedLength);
 
         }
 

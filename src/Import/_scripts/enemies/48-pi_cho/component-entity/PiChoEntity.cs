@@ -42,53 +42,52 @@ namespace LorriFen.MeldaTor
         {
             string name = "picho";
             float health = 300;
-            float scale = 2f;
-            float velocity = 5f;
-            float distView = 20f;            
-            float velocityAttack = 15f;
-            float velocityAttackRun = 13f;
+            float displacementSpeed = 5f;
+            float displacementAcceleration = 20f;            
+            float distanceToAggression = 15f;
+            float checkPlatformDistance = 13f;
 
             EnemyData.AttackInfo[] attacks = new EnemyData.AttackInfo[2];
 
             //attack normal
             int attackIndex = 0;
             EnemyData.AttackType attackType = EnemyData.AttackType.RANGE;
-            float attackPower = 13f;
+            float attackRange = 13f;
             uint attackStartFrame = 41;
             uint attackEndFrame = 0;
             Func<bool> trigger = null;
-            float attackRange = 0f;
-            float invincibleTime = 3f;
-            attacks[attackIndex] = new EnemyData.AttackInfo(attackIndex, attackType, attackPower, attackStartFrame, attackEndFrame, trigger, attackRange, invincibleTime);
+            float attackPower = 0f;
+            float attackRestTime = 3f;
+            attacks[attackIndex] = new EnemyData.AttackInfo(attackIndex, attackType, attackRange, attackStartFrame, attackEndFrame, trigger, attackPower, attackRestTime);
             
             //ballistic attack
-            Vector2 startingPosition = new Vector2(20f, 5f);
-            float bulletForce = 101f;
-            bool movingEnduring = true;
-            bool movingStoppable = true;
-            _projectileInfo = new EnemyBallisticProjectileInfo(name, attackIndex, startingPosition, bulletForce, movingEnduring, movingStoppable, 2f);
+            Vector2 initialVelocity = new Vector2(20f, 5f);
+            float projectileDamage = 101f;
+            bool canCrossPlatforms = true;
+            bool canCrossFloor = true;
+            _projectileInfo = new EnemyBallisticProjectileInfo(name, attackIndex, initialVelocity, projectileDamage, canCrossPlatforms, canCrossFloor, 2f);
 
             //attack run
             attackIndex = 1;
             attackType = EnemyData.AttackType.MELEE;
-            attackPower = 0f;
+            attackRange = 0f;
             attackStartFrame = 20;
             
             trigger = _enemySensor.isAttack2TriggerActive;
-            attackRange = 101f;
-            invincibleTime = 1.5f;
-            attacks[attackIndex] = new EnemyData.AttackInfo(attackIndex, attackType, attackPower, attackStartFrame, attackEndFrame, trigger, attackRange, invincibleTime);
+            attackPower = 101f;
+            attackRestTime = 1.5f;
+            attacks[attackIndex] = new EnemyData.AttackInfo(attackIndex, attackType, attackRange, attackStartFrame, attackEndFrame, trigger, attackPower, attackRestTime);
             
             _enemyData = new NormalEnemyData(
                 -1,
                 EnemyType.PI_CHO,
                 name,
                 health,
-                velocity,
-                distView,
+                displacementSpeed,
+                displacementAcceleration,
                 EnemyData.Directions.LEFT,
-                velocityAttack,
-                velocityAttackRun,
+                distanceToAggression,
+                checkPlatformDistance,
                 attacks,
                 EnemyAttitude.AGGRESIVE,
                 EnemyPassiveStates.NONE,

@@ -41,33 +41,33 @@ namespace LorriFen.MeldaTor
         {
             string name = "terracota";
             float health = 1000;
-            float scale = 5f;
-            float velocity = 20f;
-            float distView = 15f;
-            float velocityAttack = 20f;
+            float displacementSpeed = 5f;
+            float displacementAcceleration = 20f;
+            float distanceToAggression = 15f;
+            float checkPlatformDistance = 20f;
             
             EnemyData.AttackInfo[] attacks = new EnemyData.AttackInfo[1];
             
             int attackIndex = 0;
             EnemyData.AttackType attackType = EnemyData.AttackType.PERSISTENT;
-            float attackPower = 10f;
+            float attackRange = 10f;
             uint attackStartFrame = 13;
             uint attackEndFrame = 58;
             Func<bool> trigger = _enemySensor.isAttack1TriggerActive;
-            float attackRange = 101f;
-            float invincibleTime = 1f;
-            attacks[attackIndex] = new EnemyData.AttackInfo(attackIndex, attackType, attackPower, attackStartFrame, attackEndFrame, trigger, attackRange, invincibleTime);
+            float attackPower = 101f;
+            float attackRestTime = 1f;
+            attacks[attackIndex] = new EnemyData.AttackInfo(attackIndex, attackType, attackRange, attackStartFrame, attackEndFrame, trigger, attackPower, attackRestTime);
            
             _enemyData = new NormalEnemyData(
                 -1,
                 EnemyType.TERRACOTA,
                 name,
                 health,
-                scale,
-                velocity,
+                displacementSpeed,
+                displacementAcceleration,
                 EnemyData.Directions.LEFT,
-                distView,
-                velocityAttack,
+                distanceToAggression,
+                checkPlatformDistance,
                 attacks,
                 EnemyAttitude.AGGRESIVE,
                 EnemyPassiveStates.NONE,

@@ -41,50 +41,50 @@ namespace LorriFen.MeldaTor
         {
             string name = "xiao";
             float health = 1000;
-            float scale = 15f;
-            float velocity = 20f;
-            float distView = 15f;
-            float velocityAttackRun = 13f;
+            float displacementSpeed = 15f;
+            float displacementAcceleration = 20f;
+            float distanceToAggression = 15f;
+            float checkPlatformDistance = 13f;
 
             EnemyData.AttackInfo[] attacks = new EnemyData.AttackInfo[2];
 
             //attack normal
             int attackIndex = 0;
             EnemyData.AttackType attackType = EnemyData.AttackType.RANGE;
-            float attackPower = 13f;
+            float attackRange = 13f;
             uint attackStartFrame = 33;
-            float attackRange = 0f;
-            float invincibleTime = 2f;
+            float attackPower = 0f;
+            float attackRestTime = 2f;
 
-            attacks[attackIndex] = new EnemyData.AttackInfo(attackIndex, attackType, attackPower, attackStartFrame, 0, null, attackRange, invincibleTime);
+            attacks[attackIndex] = new EnemyData.AttackInfo(attackIndex, attackType, attackRange, attackStartFrame, 0, null, attackPower, attackRestTime);
             
             //Linear attack
-            Vector2 startingPosition = new Vector2(17f, 0f);
-            float bulletForce = 101f;
-            bool movingEnduring = true;
-            bool movingStoppable = true;
-            _projectileInfo = new EnemyLinealProjectileInfo(name, attackIndex, startingPosition, bulletForce, movingEnduring, movingStoppable, 1f);
+            Vector2 initialVelocity = new Vector2(17f, 0f);
+            float projectileDamage = 101f;
+            bool canCrossPlatforms = true;
+            bool canCrossFloor = true;
+            _projectileInfo = new EnemyLinealProjectileInfo(name, attackIndex, initialVelocity, projectileDamage, canCrossPlatforms, canCrossFloor, 1f);
             
             //attack run
             attackIndex = 1;
             attackType = EnemyData.AttackType.MELEE;
-            attackPower = 11f;
+            attackRange = 11f;
             attackStartFrame = 26;
             Func<bool> trigger = _enemySensor.isAttack2TriggerActive;
-            attackRange = 101f;
-            invincibleTime = 1.5f;
-            attacks[attackIndex] = new EnemyData.AttackInfo(attackIndex, attackType, attackPower, attackStartFrame, 0, trigger, attackRange, invincibleTime);
+            attackPower = 101f;
+            attackRestTime = 1.5f;
+            attacks[attackIndex] = new EnemyData.AttackInfo(attackIndex, attackType, attackRange, attackStartFrame, 0, trigger, attackPower, attackRestTime);
             
             _enemyData = new NormalEnemyData(
                 -1, 
                 EnemyType.XIAO,
                 name,
                 health,
-                scale,
-                velocity,
+                displacementSpeed,
+                displacementAcceleration,
                 EnemyData.Directions.LEFT,
-                distView, 
-                velocityAttackRun,            
+                distanceToAggression, 
+                checkPlatformDistance,            
                 attacks,
                 EnemyAttitude.AGGRESIVE,
                 EnemyPassiveStates.NONE,

@@ -26,17 +26,17 @@ namespace LorriFen.MeldaTor
 			string resourcePath = "meldator";
 
 			float maxLive = 300;
-			float baseDamage = 25;
-			float baseSpeed = 20;
-			float baseJumpVelocity = 15;
-			float baseGravity = 20;
+			float displacementSpeed = 25;
+			float displacementAcceleration = 20;
+			float distanceToAggression = 15;
+			float checkPlatformDistance = 20;
 
 			EnemyData.AttackInfo[] attacksInfo = new EnemyData.AttackInfo[2];
 			int id;
 			EnemyData.AttackType type;
 			float range;
-			uint numImpactAnimation;
-			uint numCastAnimation;
+			uint attackStartFrame;
+			uint attackEndFrame;
 			Func<bool> attackTrigger;
 			float attackDamage;
 			float timeBetweenAttacks;
@@ -45,16 +45,16 @@ namespace LorriFen.MeldaTor
 			id = 0;
 			type = EnemyData.AttackType.MELEE;
 			range = 0;
-			numImpactAnimation = 19;
-			numCastAnimation = 0;
+			attackStartFrame = 19;
+			attackEndFrame = 0;
 			attackTrigger = _enemySensor.isAttack1TriggerActive;
 			attackDamage = 101;
 			timeBetweenAttacks = 0.5f;
 			attacksInfo[id] = new EnemyData.AttackInfo(id,
 				                 type,
 				                 range,
-				                 numImpactAnimation,
-				                 numCastAnimation,
+				                 attackStartFrame,
+				                 attackEndFrame,
 				                 attackTrigger,
 				                 attackDamage,
 				                 timeBetweenAttacks);
@@ -63,16 +63,16 @@ namespace LorriFen.MeldaTor
 			id = 1;
 			type = EnemyData.AttackType.MELEE;
 			range = 0;
-			numImpactAnimation = 19;
-			numCastAnimation = 0;
+			attackStartFrame = 19;
+			attackEndFrame = 0;
 			attackTrigger = _enemySensor.isAttack1TriggerActive;
 			attackDamage = 101;
 			timeBetweenAttacks = 0.5f;
 			attacksInfo[id] = new EnemyData.AttackInfo(id,
 				                 type,
 				                 range,
-				                 numImpactAnimation,
-				                 numCastAnimation,
+				                 attackStartFrame,
+				                 attackEndFrame,
 				                 attackTrigger,
 				                 attackDamage,
 				                 timeBetweenAttacks);
@@ -82,11 +82,11 @@ namespace LorriFen.MeldaTor
 				EnemyType.MELDATOR,
 				resourcePath,
 				maxLive,
-				baseDamage,
-				baseSpeed,
+				displacementSpeed,
+				displacementAcceleration,
 				EnemyData.Directions.LEFT,
-				baseJumpVelocity,
-				baseGravity,
+				distanceToAggression,
+				checkPlatformDistance,
 				attacksInfo,
 				EnemyAttitude.AGGRESIVE, 
 				EnemyPassiveStates.NONE,
