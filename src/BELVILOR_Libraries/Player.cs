@@ -97,12 +97,12 @@ namespace LorriFen.MeldaTor
 
 			//Add Settings
 			var listItems = new System.Collections.Generic.Dictionary<int, int>();
-			listItems.Add(5, STAKE);
-			listItems.Add(4, MISIL_SHORT);
-			listItems.Add(6, MISIL_LONG);
-			listItems.Add(7, GRENADE_MORTAR);
-			listItems.Add(8, GRENADE_VOLCANO);
-			listItems.Add(9, GRENADE_C4);
+			listItems.Add(ItemManager.STAKE, STAKE);
+			listItems.Add(ItemManager.MISIL_SHORT, MISIL_SHORT);
+			listItems.Add(ItemManager.MISIL_LONG, MISIL_LONG);
+			listItems.Add(ItemManager.GRENADE, GRENADE_MORTAR);
+			listItems.Add(ItemManager.VOLCANO, GRENADE_VOLCANO);
+			listItems.Add(ItemManager.C4, GRENADE_C4);
 			GameController.instance.inventory.AddSetItems(listItems);
 		}
 

@@ -9,17 +9,17 @@ namespace LorriFen.MeldaTor
 			switch (weaponName)
 			{
 				case "short":
-					return 4;
+					return ItemManager.MISIL_SHORT;
 				case "long":
-					return 6;
+					return ItemManager.MISIL_LONG;
 				case "stake":
-					return 5;
+					return ItemManager.STAKE;
 				case "c4":
-					return 9;
+					return ItemManager.C4;
 				case "mortar":
-					return 7;
+					return ItemManager.GRENADE;
 				case "volcano":
-					return 8;
+					return ItemManager.VOLCANO;
 				default:
 					Debug.LogError("No se encontro el ID para el weapon: " + weaponName);
 					return -1;
@@ -65,14 +65,14 @@ namespace LorriFen.MeldaTor
 		{
 			switch (id)
 			{
-				case 4:
-				case 8:
+				case ItemManager.MISIL_SHORT:
+				case ItemManager.VOLCANO:
 					return 0;
-				case 6:
-				case 7:
+				case ItemManager.MISIL_LONG:
+				case ItemManager.GRENADE:
 					return 1;
-				case 5:
-				case 9:
+				case ItemManager.STAKE:
+				case ItemManager.C4:
 					return 2;
 			}
 			Debug.LogError("No se encontro el Nombre para el ID: " + id);
@@ -85,33 +85,33 @@ namespace LorriFen.MeldaTor
 			{
 				case "meldator":
 				{
-					if (percentage < 6) return 1; 
-					if (percentage < 9) return 2; 
-					else return 3;
+					if (percentage < 6) return ItemManager.GUNPOWDER_BLACK; 
+					if (percentage < 9) return ItemManager.GUNPOWDER_GREEN; 
+					else return ItemManager.GUNPOWDER_YELLOW;
 				}
 				case "picho":
 				{
-					if (percentage < 5) return 1; 
-					if (percentage < 9) return 2; 
-					return 3;
+					if (percentage < 5) return ItemManager.GUNPOWDER_BLACK; 
+					if (percentage < 9) return ItemManager.GUNPOWDER_GREEN; 
+					return ItemManager.GUNPOWDER_YELLOW;
 				}
 				case "tengu":
 				{
-					if (percentage < 6) return 2; 
-					if (percentage < 9) return 3; 
-					return 1;
+					if (percentage < 6) return ItemManager.GUNPOWDER_GREEN; 
+					if (percentage < 9) return ItemManager.GUNPOWDER_YELLOW; 
+					return ItemManager.GUNPOWDER_BLACK;
 				}
 				case "horse":
 				{
-					if (percentage < 7) return 3; 
-					if (percentage < 10) return 2; 
-					return 1;
+					if (percentage < 7) return ItemManager.GUNPOWDER_YELLOW; 
+					if (percentage < 10) return ItemManager.GUNPOWDER_GREEN; 
+					return ItemManager.GUNPOWDER_BLACK;
 				}
 				case "ox":
 				{
-					if (percentage < 7) return 3; 
-					if (percentage < 10) return 2; 
-					return 1;
+					if (percentage < 7) return ItemManager.GUNPOWDER_YELLOW; 
+					if (percentage < 10) return ItemManager.GUNPOWDER_GREEN; 
+					return ItemManager.GUNPOWDER_BLACK;
 				}
 			}
 			Debug.LogError("No se encontro el ID para el nombre: " + enemyName);

@@ -46,17 +46,17 @@ public class ItemInventory{
 
 	public int ResultCombine(int idComponent1, int idComponent2)
 	{
-		if(idComponent1 == 1 || idComponent2 ==1)
-			if(idComponent1 == 2 || idComponent2 ==2)
-				return 3;
+		if(idComponent1 == ItemManager.GUNPOWDER_BLACK || idComponent2 ==ItemManager.GUNPOWDER_BLACK)
+			if(idComponent1 == ItemManager.GUNPOWDER_GREEN || idComponent2 ==ItemManager.GUNPOWDER_GREEN)
+				return ItemManager.GUNPOWDER_YELLOW;
 
-		if(idComponent1 == 1 || idComponent2 ==1)
-			if(idComponent1 == 4 || idComponent2 ==4)
-				return 5;
+		if(idComponent1 == ItemManager.GUNPOWDER_BLACK || idComponent2 ==ItemManager.GUNPOWDER_BLACK)
+			if(idComponent1 == ItemManager.MISIL_SHORT || idComponent2 ==ItemManager.MISIL_SHORT)
+				return ItemManager.STAKE;
 
-		if(idComponent1 == 1 || idComponent2 ==1)
-			if(idComponent1 == 6 || idComponent2 ==6)
-				return 7;
+		if(idComponent1 == ItemManager.GUNPOWDER_BLACK || idComponent2 ==ItemManager.GUNPOWDER_BLACK)
+			if(idComponent1 == ItemManager.MISIL_LONG || idComponent2 ==ItemManager.MISIL_LONG)
+				return ItemManager.GRENADE;
 
 		return 0;
 	}

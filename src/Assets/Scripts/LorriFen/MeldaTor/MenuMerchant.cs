@@ -43,9 +43,9 @@ public class MenuMerchant : MonoBehaviour
     private Sprite _startItem3;
     private Color _startColor;
     private Color _grayItem = new Color(0,0,0,0.5f);
-    private int _item1 = 1;
-    private int _item2 = 2;
-    private int _item3 = 3;
+    private int _item1 = ItemManager.GUNPOWDER_BLACK;
+    private int _item2 = ItemManager.GUNPOWDER_GREEN;
+    private int _item3 = ItemManager.GUNPOWDER_YELLOW;
     private AudioSource _audioSource;
     public AudioClip selectChild;
     public AudioClip buyItem;
@@ -273,7 +273,7 @@ public class MenuMerchant : MonoBehaviour
                                         _inventory.UseItem(_item1);
                                         for (int i = 0; i < 50; i++)
                                         {
-                                            _inventory.AddItem(6);
+                                            _inventory.AddItem(ItemManager.MISIL_LONG);
                                         }
 	                                }
 	                                else
@@ -303,7 +303,7 @@ public class MenuMerchant : MonoBehaviour
 	                                    _inventory.UseItem(_item2);
 	                                    for (int i = 0; i < 50; i++)
 	                                    {
-	                                        _inventory.AddItem(5);
+	                                        _inventory.AddItem(ItemManager.STAKE);
 	                                    }
 	                                }
 	                                else
@@ -333,7 +333,7 @@ public class MenuMerchant : MonoBehaviour
 	                                    _inventory.UseItem(_item3);
 	                                    for (int i = 0; i < 10; i++)
 	                                    {
-	                                        _inventory.AddItem(7);
+	                                        _inventory.AddItem(ItemManager.GRENADE);
 	                                    }
 	                                }
 	                                else
@@ -363,7 +363,7 @@ public class MenuMerchant : MonoBehaviour
 	                                    _isBuy = true;
 	                                    for (int i = 0; i < 5; i++)
 	                                    {
-	                                        _inventory.AddItem(8);
+	                                        _inventory.AddItem(ItemManager.VOLCANO);
 	                                    }
 	                                }
 	                                else
@@ -394,7 +394,7 @@ public class MenuMerchant : MonoBehaviour
 	                                    _isBuy = true;
 	                                    for (int i = 0; i < 10; i++)
 	                                    {
-	                                        _inventory.AddItem(9);
+	                                        _inventory.AddItem(ItemManager.C4);
 	                                    }
 	                                }
 	                                else
@@ -430,7 +430,7 @@ public class MenuMerchant : MonoBehaviour
         case 0:
 			_current.transform.GetChild(1).GetComponent<SpriteRenderer>().sprite = misilLong;
 			_current.transform.GetChild(1).transform.localScale = new Vector2(1f,1f);
-			_current.transform.GetChild(2).GetComponent<TextMesh>().text = _inventory.GetItem(6).getStack().ToString();
+			_current.transform.GetChild(2).GetComponent<TextMesh>().text = _inventory.GetItem(ItemManager.MISIL_LONG).getStack().ToString();
             _tooltip.transform.GetChild(0).transform.localPosition = new Vector2(5.25f, _tooltip.transform.GetChild(0).transform.localPosition.y);
             _tooltip.transform.GetChild(1).transform.localPosition = new Vector2(5.7f, _tooltip.transform.GetChild(1).transform.localPosition.y);
             _tooltip.transform.GetChild(0).GetComponent<TextMesh>().text = "Green Powder Missile";
@@ -439,7 +439,7 @@ public class MenuMerchant : MonoBehaviour
         case 1:
 			_current.transform.GetChild(1).GetComponent<SpriteRenderer>().sprite = misilStake;
 			_current.transform.GetChild(1).transform.localScale = new Vector2(1f,1f);
-			_current.transform.GetChild(2).GetComponent<TextMesh>().text = _inventory.GetItem(5).getStack().ToString();
+			_current.transform.GetChild(2).GetComponent<TextMesh>().text = _inventory.GetItem(ItemManager.STAKE).getStack().ToString();
             _tooltip.transform.GetChild(0).transform.localPosition = new Vector2(5.25f, _tooltip.transform.GetChild(0).transform.localPosition.y);
             _tooltip.transform.GetChild(1).transform.localPosition = new Vector2(5.7f, _tooltip.transform.GetChild(1).transform.localPosition.y);
             _tooltip.transform.GetChild(0).GetComponent<TextMesh>().text = "Yellow Powder Missile";
@@ -448,7 +448,7 @@ public class MenuMerchant : MonoBehaviour
         case 2:
 			_current.transform.GetChild(1).GetComponent<SpriteRenderer>().sprite = grenade;
 			_current.transform.GetChild(1).transform.localScale = new Vector2(0.6f,0.6f);
-			_current.transform.GetChild(2).GetComponent<TextMesh>().text = _inventory.GetItem(7).getStack().ToString();
+			_current.transform.GetChild(2).GetComponent<TextMesh>().text = _inventory.GetItem(ItemManager.GRENADE).getStack().ToString();
             _tooltip.transform.GetChild(0).transform.localPosition = new Vector2(6.5f, _tooltip.transform.GetChild(0).transform.localPosition.y);
             _tooltip.transform.GetChild(1).transform.localPosition = new Vector2(5.2f, _tooltip.transform.GetChild(1).transform.localPosition.y);
             _tooltip.transform.GetChild(0).GetComponent<TextMesh>().text = "Grenade";
@@ -457,7 +457,7 @@ public class MenuMerchant : MonoBehaviour
         case 3:
 			_current.transform.GetChild(1).GetComponent<SpriteRenderer>().sprite = volcano;
 			_current.transform.GetChild(1).transform.localScale = new Vector2(0.4f,0.4f);
-			_current.transform.GetChild(2).GetComponent<TextMesh>().text = _inventory.GetItem(8).getStack().ToString();
+			_current.transform.GetChild(2).GetComponent<TextMesh>().text = _inventory.GetItem(ItemManager.VOLCANO).getStack().ToString();
             _tooltip.transform.GetChild(0).transform.localPosition = new Vector2(6.6f, _tooltip.transform.GetChild(0).transform.localPosition.y);
             _tooltip.transform.GetChild(1).transform.localPosition = new Vector2(5.45f, _tooltip.transform.GetChild(1).transform.localPosition.y);
             _tooltip.transform.GetChild(0).GetComponent<TextMesh>().text = "Volcano";
@@ -466,7 +466,7 @@ public class MenuMerchant : MonoBehaviour
         case 4:
 			_current.transform.GetChild(1).GetComponent<SpriteRenderer>().sprite = c4;
 			_current.transform.GetChild(1).transform.localScale = new Vector2(0.4f,0.35f);
-			_current.transform.GetChild(2).GetComponent<TextMesh>().text = _inventory.GetItem(9).getStack().ToString();
+			_current.transform.GetChild(2).GetComponent<TextMesh>().text = _inventory.GetItem(ItemManager.C4).getStack().ToString();
             _tooltip.transform.GetChild(0).transform.localPosition = new Vector2(5.9f, _tooltip.transform.GetChild(0).transform.localPosition.y);
             _tooltip.transform.GetChild(1).transform.localPosition = new Vector2(5.2f, _tooltip.transform.GetChild(1).transform.localPosition.y);
             _tooltip.transform.GetChild(0).GetComponent<TextMesh>().text = "Explosive Mine";

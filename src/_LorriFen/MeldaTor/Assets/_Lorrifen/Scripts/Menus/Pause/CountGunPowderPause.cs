@@ -19,19 +19,19 @@ namespace LorriFen.MeldaTor {
 
 		// Update is called once per frame
 		void Update () {
-			print ("tiene " + _componentInventory.GetItem (1));
-			if (_componentInventory.GetItem (1) != null) {
-				_blackGunPowder = _componentInventory.GetItem (1).getStack ().ToString ();
+			print ("tiene " + _componentInventory.GetItem (ItemManager.GUNPOWDER_BLACK));
+			if (_componentInventory.GetItem (ItemManager.GUNPOWDER_BLACK) != null) {
+				_blackGunPowder = _componentInventory.GetItem (ItemManager.GUNPOWDER_BLACK).getStack ().ToString ();
 			} else {
 				_blackGunPowder = zero.ToString ();
 			}
-			if (_componentInventory.GetItem (2) != null) {
-				_greenGunPowder = _componentInventory.GetItem (2).getStack ().ToString ();
+			if (_componentInventory.GetItem (ItemManager.GUNPOWDER_GREEN) != null) {
+				_greenGunPowder = _componentInventory.GetItem (ItemManager.GUNPOWDER_GREEN).getStack ().ToString ();
 			} else { 
 				_greenGunPowder = zero.ToString ();
 			}
-			if (_componentInventory.GetItem (3) != null) {
-				_yellowGunPowder = _componentInventory.GetItem (3).getStack ().ToString ();
+			if (_componentInventory.GetItem (ItemManager.GUNPOWDER_YELLOW) != null) {
+				_yellowGunPowder = _componentInventory.GetItem (ItemManager.GUNPOWDER_YELLOW).getStack ().ToString ();
 			} else {
 				_yellowGunPowder = zero.ToString ();
 			}
