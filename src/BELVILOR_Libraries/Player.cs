@@ -465,7 +465,6 @@ namespace LorriFen.MeldaTor
 		{
 			if (GameController.instance.isSurvivalMode) return;
 			var data = getItem(true);
-			int lastStack = data.getStack();
 			if (_currentGrenade != "short")
 			{
 				data.unsetStack();

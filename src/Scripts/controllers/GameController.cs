@@ -59,7 +59,7 @@ namespace LorriFen.MeldaTor
                 _soundController = Instantiate(_componentSoundController) as GameObject;
             }
 
-            itemManager = FindObjectOfType<ItemManager>() as ItemManager;
+            itemManager = FindObjectOfType<ItemManager>();
         }
 
         public void saveStreak(int kills)

@@ -40,7 +40,7 @@ namespace LorriFen.MeldaTor
             _rigibody.gravityScale = 0;
             _exitRange = false;
 
-            Quaternion anglerotation = Quaternion.Euler(new Vector3(0, 0, (float)_startAngle));
+            Quaternion anglerotation = Quaternion.Euler(new Vector3(0, 0, _startAngle));
             if (transform.parent)
             {
                 transform.parent.rotation = anglerotation;
@@ -58,8 +58,7 @@ namespace LorriFen.MeldaTor
                     _angleFall = 30;
                     break;
                 case 90:
-                    float newAngle = UnityEngine.Random.Range(-10f, 10f);
-                    _angleFall = newAngle;
+                    _angleFall = UnityEngine.Random.Range(-10f, 10f);
                     break;
                 case 135:
                     _angleFall = -30;

@@ -213,7 +213,7 @@ namespace LorriFen.MeldaTor {
 
         protected bool checkMinimumApproachDistance()
         {
-            float sqrMagnitude = Vector3.SqrMagnitude((Vector3) _enemyPerception.distanceToPlayer);
+            float sqrMagnitude = Vector3.SqrMagnitude(_enemyPerception.distanceToPlayer);
             
             if( isPlayerForward() && sqrMagnitude < MINIMUN_APPROACH_DISTANCE * MINIMUN_APPROACH_DISTANCE )
             {

@@ -20,8 +20,8 @@ namespace LorriFen.MeldaTor {
 			
 			foreach (KeyValuePair<string, List<string>> keyValuePair in _listCombos)
 			{
-				Debug.Log(string.Concat("<color=yellow>Revisando Combo: " + keyValuePair.Key + "</color>"));
-				Debug.Log(string.Concat("<color=yellow>Contiene Combo: " + _listComboActivables.Contains(keyValuePair.Key) + "</color>"));
+				Debug.Log("<color=yellow>Revisando Combo: " + keyValuePair.Key + "</color>");
+				Debug.Log("<color=yellow>Contiene Combo: " + _listComboActivables.Contains(keyValuePair.Key) + "</color>");
 
 				if(_listComboActivables.Contains(keyValuePair.Key) && canDoCombo(listDirections, keyValuePair.Value))
 				{
@@ -69,8 +69,8 @@ namespace LorriFen.MeldaTor {
 			{
 				if(listToCompare[index]!= "Center" && originalList[i] != listToCompare[index])
 				{
-					Debug.Log(string.Concat("<color=orange>ComboNames original: "+ originalList[i]+"</color>"));
-					Debug.Log(string.Concat("<color=orange>ComboNames registrdo: "+ listToCompare[i]+"</color>"));
+					Debug.Log("<color=orange>ComboNames original: "+ originalList[i]+"</color>");
+					Debug.Log("<color=orange>ComboNames registrdo: "+ listToCompare[i]+"</color>");
 					Debug.Log("Index: "+ index);
 					index = index - i + 1;
 					try{

@@ -34,7 +34,6 @@ namespace LorriFen.MeldaTor
 		
 		public void applyVelocity(float x, float y)
 		{
-			Vector2 f = new Vector2(x, y);
 			Vector3 position = gameObject.transform.localPosition;
 			position.x += x * Time.deltaTime;
 			gameObject.transform.localPosition = position;

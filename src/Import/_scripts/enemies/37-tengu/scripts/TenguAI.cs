@@ -24,7 +24,7 @@ namespace LorriFen.MeldaTor
             base.Awake();
             Log.Dorrovex("<color=green>MeldaTorAI Awake()</color>");
             //Asignacion de componentes
-            _enemyEntity = gameObject.GetComponent<TenguEntity>() as TenguEntity;
+            _enemyEntity = gameObject.GetComponent<TenguEntity>();
             
             //Ocultando esta referencia del componente del editor, para eviar ediciones
             hideFlags = HideFlags.NotEditable;

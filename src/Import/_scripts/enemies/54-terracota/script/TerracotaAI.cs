@@ -23,7 +23,7 @@ namespace LorriFen.MeldaTor
             base.Awake();
             Log.Dorrovex("<color=green>MeldaTorAI Awake()</color>");
             //Asignacion de componentes
-            _enemyEntity = gameObject.GetComponent<TerracotaEntity>() as TerracotaEntity;
+            _enemyEntity = gameObject.GetComponent<TerracotaEntity>();
             
             //Ocultando esta referencia del componente del editor, para eviar ediciones
             hideFlags = HideFlags.NotEditable;

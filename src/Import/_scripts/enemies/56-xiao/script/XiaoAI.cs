@@ -22,7 +22,7 @@ namespace LorriFen.MeldaTor
             base.Awake();
             Log.Dorrovex("<color=green>MeldaTorAI Awake()</color>");
             //Asignacion de componentes
-            _enemyEntity = gameObject.GetComponent<XiaoEntity>() as XiaoEntity;
+            _enemyEntity = gameObject.GetComponent<XiaoEntity>();
             
             //Ocultando esta referencia del componente del editor, para eviar ediciones
             hideFlags = HideFlags.NotEditable;

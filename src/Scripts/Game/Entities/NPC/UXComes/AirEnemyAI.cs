@@ -2,9 +2,6 @@ namespace LorriFen.MeldaTor
 {
     public abstract class AirEnemyAI : EnemyAI
     {
-        protected AirEnemyAI() : base()
-        { }
-
         protected override void Awake()
         {
             base.Awake();
