@@ -77,16 +77,16 @@ namespace LorriFen.MeldaTor
 		//----------------------------------------------------------------------
 		private void setInitialDirectionX()
 		{
-			Vector3 aVector3 = gameObject.transform.localScale;
+			Vector3 newScale = gameObject.transform.localScale;
 			if(_enemyData.directionX == EnemyData.Directions.LEFT)
 			{
-				aVector3.x = Mathf.Abs(aVector3.x);
+				newScale.x = Mathf.Abs(newScale.x);
 			}
 			else
 			{
-				aVector3.x = -1.0f * Mathf.Abs(aVector3.x);
+				newScale.x = -1.0f * Mathf.Abs(newScale.x);
 			}
-			gameObject.transform.localScale = aVector3;
+			gameObject.transform.localScale = newScale;
 		}
 
 
@@ -95,9 +95,9 @@ namespace LorriFen.MeldaTor
 		{
 			Log.Dorrovex("<color=red>changeDirectionX</color>");
 			_enemyData.directionX = (_enemyData.directionX == EnemyData.Directions.RIGHT) ? EnemyData.Directions.LEFT : EnemyData.Directions.RIGHT;
-			Vector3 aVector3 = gameObject.transform.localScale;
-			aVector3.x = -aVector3.x;
-			gameObject.transform.localScale = aVector3;
+			Vector3 newScale = gameObject.transform.localScale;
+			newScale.x = -newScale.x;
+			gameObject.transform.localScale = newScale;
 		}
 
 

@@ -25,7 +25,7 @@ namespace LorriFen.MeldaTor
 
 		Camera _componentCameraSafeHouse;
 		private Player _player;
-		private float _inputXRaw;
+		private float _inputYRaw;
 		private int selectOption; 
 		private bool _canMove;
 		private Color _startColor; 
@@ -136,7 +136,7 @@ namespace LorriFen.MeldaTor
 				_tutorialInGame.SetActive(false);
 			}
 
-			_inputXRaw = Input.GetAxisRaw("Vertical");
+			_inputYRaw = Input.GetAxisRaw("Vertical");
 
 
 			if(_componentCameraSafeHouse != null)   //condicional que acomoda el pausa, para las cámaras según el lugar donde se esté.
@@ -187,7 +187,7 @@ namespace LorriFen.MeldaTor
 				}
 				AudioListener.volume = 0; //silencia el sonido durante la pausa
 
-				if(_inputXRaw > -0.2 && _inputXRaw < 0.2)
+				if(_inputYRaw > -0.2 && _inputYRaw < 0.2)
 				{
 					_canMove = true;
 				}
@@ -259,12 +259,12 @@ namespace LorriFen.MeldaTor
 
 				}//final de switch
 
-				if(_inputXRaw == 1.0f && _canMove && selectOption > 0)
+				if(_inputYRaw == 1.0f && _canMove && selectOption > 0)
 				{
 					selectOption--;
 					_canMove = false;
 				}
-				else if(_inputXRaw == -1.0f && _canMove && selectOption < 3)
+				else if(_inputYRaw == -1.0f && _canMove && selectOption < 3)
 				{
 					selectOption++;
 					_canMove = false;

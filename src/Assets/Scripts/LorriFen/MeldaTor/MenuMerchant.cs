@@ -188,7 +188,7 @@ public class MenuMerchant : MonoBehaviour
         
 
         #endregion
-	    if (Input.GetKeyDown("a") && _merchant.getPLayer() && !_showMenuMerchant)
+	    if (Input.GetKeyDown("a") && _merchant.isPlayerInMerchant() && !_showMenuMerchant)
 	    {
             _player.activeMovement(false);
             _showMenuMerchant = true;

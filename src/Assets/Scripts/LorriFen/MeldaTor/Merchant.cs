@@ -17,7 +17,7 @@ public class Merchant : MonoBehaviour {
 		_messageRenderer.material.color = Vector4.zero;
 	}
 
-    public bool getPLayer()
+    public bool isPlayerInMerchant()
 	{
 	    return playerInMerchant;
 	}

@@ -163,9 +163,9 @@ namespace LorriFen.MeldaTor
 
             EnemyData.Directions direction = _playerGO.transform.position.x < enemy.transform.position.x ? EnemyData.Directions.LEFT : EnemyData.Directions.RIGHT;
             string[] paramList = parameterList.Split(',');
-            bool autoRegeneration = !bool.Parse(paramList[0]);
+            bool isDummy = !bool.Parse(paramList[0]);
 
-            enemy.GetComponent<EnemyEntity>().startBehaviour(_enemyIdCounter++, direction, autoRegeneration, _playerGO);
+            enemy.GetComponent<EnemyEntity>().startBehaviour(_enemyIdCounter++, direction, isDummy, _playerGO);
         }
 
         public void setBossEnemy(BossEnemyType bossType, int bossSpotId)

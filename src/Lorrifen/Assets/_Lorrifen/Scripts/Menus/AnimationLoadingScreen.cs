@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 public class AnimationLoadingScreen : MonoBehaviour {
 
-	uint num;
+	uint _frame;
 	GAF.Core.GAFMovieClip anim = new GAF.Core.GAFMovieClip ();
 
 	// Use this for initialization
@@ -26,12 +26,12 @@ public class AnimationLoadingScreen : MonoBehaviour {
 	}
 	IEnumerator Fade () {
 		print ("entro al fade ");
-		if (num < 60) {
+		if (_frame < 60) {
 			print ("entro a la corrutina de loading");
-			num += 1;
+			_frame += 1;
 		}
  
-		anim.gotoAndStop (num);
+		anim.gotoAndStop (_frame);
 		yield return new WaitForSeconds(0.5f);
 		print ("va a salir de fade");
 		
@@ -42,7 +42,7 @@ public class AnimationLoadingScreen : MonoBehaviour {
 
 		anim.stop ();
 
-		num = 0;
+		_frame = 0;
 		StartCoroutine (spawnController ());
 
 	}

@@ -8,10 +8,10 @@ namespace LorriFen.MeldaTor
         public const string LAUNCH_SCREEN = "Launch_Screen";
 
         //Escenarios para todos que jueguen el videojuego
-        public const string LEVEL_O = "Level_0";
+        public const string LEVEL_0 = "Level_0";
 
         //Escenarios unicamente para patrocinadores
-        public const string LEVEL_O_PARALLAX = "Level_0_parallax_test";
+        public const string LEVEL_0_PARALLAX = "Level_0_parallax_test";
 
         public const string SURVIVAL_LEVEL = "Survival_test";
 

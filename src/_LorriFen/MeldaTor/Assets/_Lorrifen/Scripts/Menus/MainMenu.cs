@@ -4,7 +4,7 @@ using GAF.Core;
 namespace LorriFen.MeldaTor {
 	public class MainMenu : MonoBehaviour
 	{
-		private float _inputXRaw;
+		private float _inputYRaw;
 		private int selectOption; // guarda la opcion seleccionado
 		private bool _canMove;
 		private bool _selectOption;// solo se activa cuando se presiona return
@@ -65,13 +65,13 @@ namespace LorriFen.MeldaTor {
 		void Update () 
 		{
 
-			if (_inputXRaw > -.2 && _inputXRaw < .2) //verifica si se puede mover el cursor. 
+			if (_inputYRaw > -.2 && _inputYRaw < .2) //verifica si se puede mover el cursor. 
 			{
 				_canMove = true;
 			}
 			// verifica si se selecciono alguna opcion para pasar al subMenu
 			if (!_selectOption) {
-				_inputXRaw = Input.GetAxisRaw("Vertical"); //coje el eje vertical del teclado
+				_inputYRaw = Input.GetAxisRaw("Vertical"); //coje el eje vertical del teclado
 
 				//  verifica la opcion seleccionada  ( de tres opciones)
 				switch (selectOption)
@@ -105,14 +105,14 @@ namespace LorriFen.MeldaTor {
 					break;
 				} 
 				//verifica si selecciono alguna opocion  arriba
-				if (_inputXRaw == 1 && _canMove && selectOption > 0) {
+				if (_inputYRaw == 1 && _canMove && selectOption > 0) {
 					selectOption--;//reduce 1 al opcion seleccionada 
 					_audioSource.clip = selectButton;//caraga el sondio 'selectBUtton'
 					_audioSource.Play();//reproduce el sonido
 					_canMove = false;
 
   				} //verifica si selecciono alguna opocion  abajo
-				else if (_inputXRaw == -1 && _canMove && selectOption < 2) {
+				else if (_inputYRaw == -1 && _canMove && selectOption < 2) {
 					selectOption++;//suma 1 al opcion seleccionada 
 					_audioSource.clip = selectButton;
 					_audioSource.Play ();
