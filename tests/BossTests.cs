@@ -8,7 +8,7 @@ using State = LorriFen.MeldaTor.EnemyAggresiveStates;
 
 namespace MeldaTorTests
 {
-	// J24 Tengu (Level_0's fixed wave at X + 400) and J27 Nian (BossBattle_test).
+	// Tengu (Level_0's fixed wave at X + 400) and Nian (BossBattle_test).
 	public class BossTests
 	{
 		static int health { get { return player.GetComponent<Player>().health; } }

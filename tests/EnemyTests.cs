@@ -9,7 +9,7 @@ using S = LorriFen.MeldaTor.EnemyAggresiveStates;
 
 namespace MeldaTorTests
 {
-	// Ground enemies (J23), projectiles (J25), death (J26), set at a spot of "Level_0" (waves off); GroundEnemyStatesMachine's checks.
+	// Ground enemies, projectiles and death, set at a spot of "Level_0" (waves off); GroundEnemyStatesMachine's checks.
 	public class EnemyTests
 	{
 		static Player _player;

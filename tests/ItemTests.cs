@@ -5,7 +5,7 @@ using Xunit;
 
 namespace MeldaTorTests
 {
-	// J14-J15: the inventory, and the items enemies drop.
+	// The inventory, and the items enemies drop.
 	public class ItemTests
 	{
 		static Inventory start(string scene = "Level_0")

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace MeldaTorTests
 {
-	// J7 game set-up and stats, J8 level start and end, J18 HUD, J19 camera and parallax, J20 small components.
+	// Game set-up and stats, level start and end, HUD, camera and parallax, small components.
 	public class LevelTests
 	{
 		static Level level { get { return Object.FindObjectOfType<Level>(); } }

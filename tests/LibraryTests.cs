@@ -6,7 +6,7 @@ using Xunit;
 
 namespace MeldaTorTests
 {
-	// J28-J30: the libraries other code calls, which need no scene.
+	// The libraries other code calls, which need no scene.
 	public class LibraryTests
 	{
 		[Fact]

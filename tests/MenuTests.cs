@@ -5,7 +5,7 @@ using Xunit;
 
 namespace MeldaTorTests
 {
-	// J1-J6: intro video, main menu, mouse buttons, loading card, pause, sound controller.
+	// Intro video, main menu, mouse buttons, loading card, pause, sound controller.
 	public class MenuTests
 	{
 		static void start(string scene, params string[] lines)

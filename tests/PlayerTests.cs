@@ -5,7 +5,7 @@ using Xunit;
 
 namespace MeldaTorTests
 {
-	// J9-J13: the player walks, jumps, fires, throws grenades, is hit, dies and comes back.
+	// The player walks, jumps, fires, throws grenades, is hit, dies and comes back.
 	public class PlayerTests
 	{
 		static Player start(string scene = "Level_0")

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace MeldaTorTests
 {
-	// J16 the merchant and J17 the safe house of Level_0 (door 15 ahead of the start, inside at 447..465, merchant at 463).
+	// The merchant and the safe house of Level_0 (door 15 ahead of the start, inside at 447..465, merchant at 463).
 	public class SafeHouseTests
 	{
 		static Player player { get { return GameObject.Find("Player").GetComponent<Player>(); } }

@@ -10,7 +10,7 @@ using State = LorriFen.MeldaTor.EnemyWavesController.EnemySpotControllerState;
 
 namespace MeldaTorTests
 {
-	// J21 enemies manager and pools, J22 enemy waves.
+	// The enemies manager and pools, and enemy waves.
 	public class WaveTests
 	{
 		internal static GameObject player { get { return GameObject.Find("Player"); } }
